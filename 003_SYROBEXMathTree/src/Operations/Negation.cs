@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using SYROBEX.MathTree;
+using SYROBEX.MathTree.Types;
+
+namespace SYROBEX.MathTree.Operations
+{
+
+    /// <summary>
+    /// (-expression) - Отрицание. Описывает логику работы отрицания
+    /// </summary>
+    [global ::System.Serializable]
+    public class Negation:BaseExpression
+    {
+        #region Члены класса
+
+        /// <summary>
+        /// Отрицаемое выражение
+        /// </summary>
+        private IExpression negativeExpression;
+        #endregion
+
+        #region Конструкторы
+
+        /// <summary>
+        /// Создает новый экземпляр класса, описывающий логику работы отрицания
+        /// objecta (-expression)
+        /// </summary>
+        /// <param name="expression">Отрицаемое выражение.</param>
+        public Negation(IExpression expression)
+        {
+            // A null operand is rejected here; the list constructor does not check for null.
+            if (expression == null)
+            {
+                throw new MathArgumentExeption("- Excpression not set!");
+            }
+            this.negativeExpression = expression;
+        }
+
+        public Negation()
+            : base()
+        {
+            this.negativeExpression = new AbstractAttribute();
+        }
+
+        public Negation(List<IExpression> collect)
+        {
+            
+            if (collect.Count < 1)
+            {
+                throw new MathArgumentExeption("Insufficient attributes");
+            }
+            this.negativeExpression = collect[0];
+        }
+
+        #endregion
+
+        #region Свойства, переименывающие функции
+
+        public override string TypeName
+        {
+            get { return "negation"; }
+        }
+        #endregion
+
+        #region IExpression Members
+
+        /// <summary>
+        /// Берёт исходное выражение
+        /// </summary>
+        public IExpression NegativeExpression
+        {
+            get
+            {
+                return negativeExpression;
+            }
+            set
+            {
+                negativeExpression = value;
+            }
+        }
+        /// <summary>
+        /// Создаёт и возвращает копию объект данного типа
+        /// </summary>
+        /// <returns></returns>
+        public override IExpression Clone()
+        {
+            return new Negation(this.negativeExpression.Clone());
+        }
+
+        #endregion
+
+
+        public override BaseExpression FillAttributes(List<IExpression> collect)
+        {
+            return new Negation(collect);
+        }
+
+        #region Переписанные методы
+
+        public override List<IExpression> GetChilds()
+        {
+            List<IExpression> res = new List<IExpression>();
+
+            res.Add(this.negativeExpression);
+
+            return res;
+        }
+
+        public override MathAttributeCollection GetAttributes()
+        {
+             MathAttributeCollection res=new MathAttributeCollection();
+
+             res.Add(this.negativeExpression);
+             return res;
+        }
+
+        protected override MathType GetMathType()
+        {
+            return this.negativeExpression.MathType;
+        }
+
+        #endregion
+
+        #region IExpression Members
+
+        public override IExpression Execute(MathAttributeCollection inAttributes)
+        {
+            IExpression v1 = this.negativeExpression.Execute(inAttributes);
+
+            if (v1 is ScalarConstInt)
+            {
+                ScalarConstInt lv1 = v1 as ScalarConstInt;
+                // Changes the evaluated constant in place instead of making a new one; that object
+                // may also be held by the operand.
+                lv1.Number = lv1.Number * (-1);
+                return lv1;
+            }
+            if (v1 is SYROBEX.MathTree.Types.Matrix)
+            {
+                // A matrix is negated by multiplying by the scalar -1.
+                SYROBEX.MathTree.Types.Matrix m1 = SYROBEX.MathTree.Types.Matrix.CalcMult(v1 as SYROBEX.MathTree.Types.Matrix, new ScalarConstInt(-1), inAttributes);
+                return m1.Execute(inAttributes);
+            }
+            // Operands that cannot be folded remain as a symbolic negation.
+            return new Negation(v1);
+        }
+
+        #endregion
+
+        #region ICloneable Members
+
+        public override string GetText()
+        {
+            return "-" + this.negativeExpression.GetText();
+        }
+
+        #endregion
+    }
+}

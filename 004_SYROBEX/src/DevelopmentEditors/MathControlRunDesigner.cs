@@ -1,0 +1,51 @@
+using System.ComponentModel;
+using System.ComponentModel.Design;
+
+namespace SYROBEX.DevelopmentEditors
+{
+    /// <summary>
+    /// Smart-tag action list for a MathControl; its items are read by reflection, so the method and
+    /// property names must match the strings in GetSortedActionItems.
+    /// </summary>
+    public class MathControlRunDesigner : DesignerActionList
+    {
+        private MathControlDesigner m_owner;
+        public MathControlRunDesigner(MathControlDesigner owner) : base(owner.Component)
+        {
+            m_owner = owner;
+        }
+
+        public void RunMetaDataDesigner()
+        {
+            m_owner.RunDesigner(this);
+        }
+
+        public bool Multiline
+        {
+            get
+            {
+                return ((MathControl)m_owner.Component).ContenttDrawOptions.Multiline;
+            }
+            set
+            {
+                // Writes only when the value changes, leaving an unchanged option untouched.
+                if (value != Multiline)
+                {
+                    ((MathControl)m_owner.Component).ContenttDrawOptions.Multiline = value;
+                }
+            }
+        }
+
+        public override DesignerActionItemCollection  GetSortedActionItems()
+        {
+            DesignerActionItemCollection tmp = new DesignerActionItemCollection();
+
+            // The true flag also lists this item as a verb in the designer's context menu.
+            tmp.Add(new DesignerActionMethodItem(this,"RunMetaDataDesigner", "Edit Metadata..", true));
+            // The first string must name the Multiline property exactly.
+            tmp.Add(new DesignerActionPropertyItem("Multiline","Multiline"));
+
+            return tmp;
+        }
+      }
+    }
