@@ -23,7 +23,9 @@ namespace SYROBEX.MathTree
         public enum UsedStatus
         {
             View,
-            Hide
+            Hide,
+            To_Show = View,
+            To_Hide = Hide
         }
         
         /// <summary>
@@ -59,7 +61,17 @@ namespace SYROBEX.MathTree
             /// Положительный эффект проявляется при манипуляции панельного содержимого фигуры, 
             /// когда присутствует чёткое указание фигуры, которую необходимо использовать для представления внутри панели.
             /// </summary>
-            Hard
+            Hard,
+            Default = Function,
+            Operator = BynaryOperator,
+            Graphic = GrapphicView,
+            Attachment = AttachmentShape,
+            OverrideToGraphic = OverrrideConvert2ShapeView,
+            Line = BynaryOperator,
+            Breaking = GrapphicView,
+            SolidBreakingRight = AttachmentShape,
+            SolidRight = Hard,
+            Auto = GrapphicView
         }
         #endregion
 

@@ -10,7 +10,8 @@ namespace SYROBEX.MathTree
         Integer,
         String,
         Bool,
-        DataTime
+        DataTime,
+        Int = Integer
     }
 
     /// <summary>

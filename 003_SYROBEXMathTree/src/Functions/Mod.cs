@@ -161,7 +161,7 @@ namespace SYROBEX.MathTree.Functions
                 {
                     throw new Exception("Type mismatch");
                 }
-                if (resType.IsScalar && resType.PhisicalType == PhisicalTypes.integer)
+                if (resType.IsScalar && resType.PhisicalType == PhisicalMathTypes.Integer)
                 {
                     return Calc(exec1 as ScalarConstInt, exec2 as ScalarConstInt);
                 }

@@ -47,7 +47,7 @@ namespace SYROBEX.MathTree.Parser
             {
                 return this.CreateScalarConstInt(number, minus);
             }
-            ScalarConstInt v1 = new ScalarConstInt(number);
+            ScalarConstInt v1 = this.CreateScalarConstInt(number, minus);
             BaseAttribute v2 = this.CreateAttribute(attributeName);
             IExpression res = new Mult(v1, v2);
 
