@@ -17,13 +17,13 @@ namespace SYROBEX.MathTree.Parser
     /// Expr   = Term { ("+" | "-") Term }
     /// Term   = Unary { ("*" | "/") Unary }
     /// Unary  = "-" Unary | Power
-    /// Power  = Factor [ "^" Unary ]
+    /// Power  = Factor { "!" } [ "^" Unary ]
     /// Factor = number [ name ] | {guid} | name "(" Expr { "," Expr } ")" | name "=" Expr | name
     ///        | "(" Expr ")" | "[" Expr "]"
     /// </code>
     /// "2x" is one factor (CreateMult); "2sin(x)", "2x^2" and "2(x)" multiply the number by what
-    /// follows. A minus before a factor is passed to the helper where it takes one, else the factor
-    /// is multiplied by -1; "-x^2" is -(x^2).
+    /// follows. "x!" is factorial(x), the catalogue's function. A minus before a factor is passed
+    /// to the helper where it takes one, else the factor is multiplied by -1; "-x^2" is -(x^2).
     /// </summary>
     public class Parser
     {
@@ -111,7 +111,7 @@ namespace SYROBEX.MathTree.Parser
             this.pos++;
             int start = this.pos;
             IExpression e = Factor(true);
-            if (!Is(0, "^"))
+            if (!Is(0, "^") && !Is(0, "!"))
                 return e;
             this.pos = start;
             return Negate(Power());
@@ -120,6 +120,11 @@ namespace SYROBEX.MathTree.Parser
         private IExpression Power()
         {
             IExpression e = Factor(false);
+            while (Is(0, "!"))
+            {
+                this.pos++;
+                e = this.tool.CreateAttributeOrFunction("factorial", new List<IExpression> { e }, 0);
+            }
             if (!Is(0, "^"))
                 return e;
             this.pos++;

@@ -22,7 +22,7 @@ namespace SYROBEX.MathTree.Parser
     public class Scanner
     {
         public const int EOF = 0, Number = 1, Ident = 2, Guid = 3, Sign = 4, Invalid = 5;
-        private const string Signs = "+-*/^()[],=";
+        private const string Signs = "+-*/^()[],=!";
 
         internal List<Token> tokens = new List<Token>();
 
