@@ -6,7 +6,6 @@ namespace SYROBEX
     using SYROBEX;
     using SYROBEX.BaseShape;
     using SYROBEX.Shapes;
-    using SYROBEX.Core;
 	
 	/// <summary>
 	/// Board, with contexts and formulas. Actually there is not any used. Obsolete soon. 

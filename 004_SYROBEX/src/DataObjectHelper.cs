@@ -30,6 +30,10 @@ namespace SYROBEX
             else
                 data = collection;
             result.SetData("Math", data);
+            // A single line is also stored as its expression, which ConvertToShapeCollection
+            // reads when no "Math" data is present.
+            if (collection.Length == 1)
+                result.SetData("Expression", ConvertToExpression(collection[0], metadata));
             // The image format is added only when the shapes have a non-zero size, and it is drawn
             // on a white background.
             Image img = DataObjectHelper.ConvertShapes2Image(collection, loptions, Color.White);
@@ -128,24 +132,25 @@ namespace SYROBEX
         {
             // Joins the parsing keys of all shapes into one text. Shapes that return a non-empty
             // guid also have their subtree parsed and stored under that guid for the parser. A
-            // repeated guid throws on Add. Any parse error is swallowed and gives null.
+            // repeated guid throws on Add. Any parse error, in a subtree too, is swallowed and
+            // gives null.
             MathAttributeCollection attrcol = new MathAttributeCollection();
             string contentMath = string.Empty;
             Dictionary<Guid, IExpression> functionCollections = new Dictionary<Guid,IExpression>();
-            foreach (ShapeBase sb in collection)
-            {
-                Guid guid = Guid.Empty;
-                string key = sb.GetParsingKey(out guid);
-                contentMath += key;
-                if (!guid.Equals(Guid.Empty))
-                {
-                    IExpression expr = sb.Parse(attrcol);
-                    functionCollections.Add(guid, expr);
-                }
-            }
             IExpression res = null;
             try
             {
+                foreach (ShapeBase sb in collection)
+                {
+                    Guid guid = Guid.Empty;
+                    string key = sb.GetParsingKey(out guid);
+                    contentMath += key;
+                    if (!guid.Equals(Guid.Empty))
+                    {
+                        IExpression expr = sb.Parse(attrcol);
+                        functionCollections.Add(guid, expr);
+                    }
+                }
                 res = BaseExpression.Parse(contentMath, functionCollections, metadata.FunctionDictionary, attrcol);
             }
             catch { }

@@ -346,7 +346,7 @@ namespace SYROBEX
         {
             if (mdFunction != null)
             {
-                string type = mdFunction.ShapeType;
+                Type type = mdFunction.ShapeType;
 
                 if (type != null)
                 {

@@ -368,7 +368,7 @@ namespace SYROBEX
             Clear();
             // Each expression becomes its own row, and the table is updated once after all rows
             // are in.
-            foreach (var item in collection)
+            foreach (IExpression item in collection)
             {
                 LoadExpression(item, false);
             }

@@ -13,8 +13,6 @@ using SYROBEX.Drawing;
 using SYROBEX.MathTree;
 using SYROBEX.MathTree.MetaData;
 using SYROBEX.Shapes.Operators;
-using SYROBEX.Shapes.Alphabet;
-using SYROBEX.Shapes.MatrixsVectors;
 using SYROBEX.ToolBox;
 
 namespace SYROBEX

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 
 using SYROBEX.MathTree;
-using SYROBEX.TypesEquation;
 using SYROBEX.BaseShape;
 using System.Windows.Forms;
 

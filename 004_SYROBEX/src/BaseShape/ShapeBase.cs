@@ -4,15 +4,14 @@ using System.Drawing;
 using SYROBEX.Shapes;
 using System.Windows.Forms;
 using SYROBEX.MathTree;
-using MathCursor;
-using Cursor = MathCursor.Cursor;
-using Cursors = MathCursor.Cursors;
+using Cursors = SYROBEX.BaseShape.MathCursor.Cursors;
 
 namespace SYROBEX.BaseShape
 {
     [Serializable]
     public class ShapeBase
     {
+        private static MathCursor Cursor { get { return MathCursor.Cursor; } }
         private VerticalLayout vertLayout = VerticalLayout.CentorInConainer;
         private bool b;
         private bool isSelected;

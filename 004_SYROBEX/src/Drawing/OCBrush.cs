@@ -43,7 +43,7 @@ namespace SYROBEX.Drawing
         private void OnPropertyChanged()
         {
             chacheBrush = null;
-            if (ValueChanged != null) { ValueChanged(this, new PropertyChangedEventArgs(null)); }
+            if (ValueChanged != null) { ValueChanged(); }
         }
 
         public Color Color1

@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SYROBEX.MathData;
-using SYROBEX.BaseShape.MathCursor;
 using SYROBEX.BaseShape;
-using SYROBEX.MathView;
 
 namespace SYROBEX.Shapes
 {

@@ -6,7 +6,6 @@ namespace SYROBEX.Shapes
     using System.Runtime;
     using SYROBEX;
     using SYROBEX.BaseShape;
-    using SYROBEX.Core;
 	/// <summary>
 	/// Front Cirle Bracket, which consisting of LeftCircleBracket and RightCircleBracket. 
 	/// </summary>

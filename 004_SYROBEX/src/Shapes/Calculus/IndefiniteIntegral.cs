@@ -6,11 +6,8 @@ using System.Drawing.Drawing2D;
 using SYROBEX.MathTree;
 using SYROBEX.MathTree.Types;
 using SYROBEX.MathTree.Functions;
-using SYROBEX.MathTree.Interfaces;
 using System.Windows.Forms;
-using MathTree.BaseAttributes;
 using SYROBEX.Dialogs;
-using SYROBEX.FormulaHelpers;
 
 namespace SYROBEX.Shapes.Calculus
 {

@@ -4,7 +4,7 @@ namespace SYROBEX.Shapes.Operators
     using System.Drawing;
     using SYROBEX;
     using SYROBEX.BaseShape;
-    using SYROBEX.BaseShape.MathCursor;
+    using static SYROBEX.BaseShape.MathCursor;
     /// <summary>
 	/// The class represents "-" operator. 
 	/// </summary>

@@ -9,10 +9,7 @@ namespace SYROBEX.Shapes.functions
     using SYROBEX;
     using SYROBEX.BaseShape;
     using SYROBEX.Shapes;
-    using SYROBEX.Core;
-    using SYROBEX.BaseShape.MathCursor;
     using SYROBEX.MathTree;
-    using SYROBEX.MathTree.Statistics;
     using SYROBEX.MathTree.Operations;
 
     /// <summary>
