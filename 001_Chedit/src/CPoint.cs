@@ -135,6 +135,10 @@ namespace Chedit
     {
         Free,
         XFixed,
-        Fixed
+        Fixed,
+        /// <summary>
+        /// Points move freely but stay inside the chart's range.
+        /// </summary>
+        NeedCommonRange
     }
 }

@@ -30,8 +30,11 @@ namespace Chedit
         /// Draws a small white circle, outlined with the chart line pen or in red when the chart
         /// has no parent control yet.
         /// </summary>
-        light
-
+        light,
+        /// <summary>
+        /// The same as Circle.
+        /// </summary>
+        Round = Circle
     }
     /// <summary>
     /// Класс задает графику: цветовую палитру и стили точек.
