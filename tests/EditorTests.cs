@@ -26,6 +26,7 @@ namespace SYROBEX.Tests
                 foreach (IFunctionCollection item in MetadataHelper.GetFullFunctionDictionary())
                     Metadata.FunctionDictionary.Add(item);
             Size = new System.Drawing.Size(400, 200);
+            new Form().Controls.Add(this);
             // A click on the empty editor puts the caret in it.
             OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
         }
@@ -108,18 +109,22 @@ namespace SYROBEX.Tests
         }
 
         [Fact]
-        public void EnterSplitsRowsAndBackRemovesAnEmptyRow()
+        public void EnterSplitsRowsAndBackRemovesOnlyAnEmptyRow()
         {
             TestPanel panel = new TestPanel(false);
             panel.ContentDrawOptions.Multiline = true;
             panel.Type("12").Key(Keys.Left).Key(Keys.Return).Key(Keys.Right).Key(Keys.Return);
             Assert.Equal(3, panel.Table.Rows.Count);
             panel.Key(Keys.Back).Type("3");
+            Assert.Equal("23", panel.Table.Parse()[1].GetText());
 
+            // Delete of the last shape leaves the caret on the row itself; Back there keeps the
+            // row, which is not empty.
+            panel.Key(Keys.Left).Key(Keys.Delete).Key(Keys.Back);
             ExpressionCollection rows = panel.Table.Parse();
             Assert.Equal(2, rows.Count);
             Assert.Equal("1", rows[0].GetText());
-            Assert.Equal("23", rows[1].GetText());
+            Assert.Equal("2", rows[1].GetText());
         }
 
         [Fact]
