@@ -62,7 +62,7 @@ namespace SYROBEX.Tests
         [InlineData("2(x + 1) + 3x^2 + 2.5sin(0)", 35)]
         [InlineData("(x)(x + 1)", 12)]
         [InlineData("y = 2 * 3", 6)]
-        [InlineData("x!^2 - -x!", 42)]
+        [InlineData("x!^2 - -x! + 2x!", 54)]
         public void OperatorsPrecedenceUnaryMinusAndImplicitMultiplication(string text, double expected)
         {
             Assert.Equal(expected, Eval(text, 3), 10);

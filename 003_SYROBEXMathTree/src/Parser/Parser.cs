@@ -21,8 +21,8 @@ namespace SYROBEX.MathTree.Parser
     /// Factor = number [ name ] | {guid} | name "(" Expr { "," Expr } ")" | name "=" Expr | name
     ///        | "(" Expr ")" | "[" Expr "]"
     /// </code>
-    /// "2x" is one factor (CreateMult); "2sin(x)", "2x^2" and "2(x)" multiply the number by what
-    /// follows. "x!" is factorial(x), the catalogue's function. A minus before a factor is passed
+    /// "2x" is one factor (CreateMult); "2sin(x)", "2x^2", "2x!" and "2(x)" multiply the number by
+    /// what follows. "x!" is factorial(x), the catalogue's function. A minus before a factor is passed
     /// to the helper where it takes one, else the factor is multiplied by -1; "-x^2" is -(x^2).
     /// </summary>
     public class Parser
@@ -143,7 +143,7 @@ namespace SYROBEX.MathTree.Parser
             IExpression e;
             if (t.kind == Scanner.Number)
             {
-                if (La(0).kind == Scanner.Ident && !Is(1, "(") && !Is(1, "^"))
+                if (La(0).kind == Scanner.Ident && !Is(1, "(") && !Is(1, "^") && !Is(1, "!"))
                 {
                     this.pos++;
                     return this.tool.CreateMult(t.val, La(-1).val, minus);
