@@ -8,9 +8,6 @@ namespace SYROBEX.Properties {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
-        internal Resources() {
-        }
-        
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
