@@ -24,7 +24,7 @@ namespace Chedit
         private const int Corridor = 5;
 
         private License license;
-        private Chart chart;
+        private Chart chart = new Chart();
         private double xmin, xmax, ymin, ymax;
         private bool grid, xScale, yScale;
         private CpointStatus cpointStatus = CpointStatus.Free;
