@@ -13,6 +13,9 @@ using SYROBEX.MathTree.MetaData;
 using SYROBEX.MathTree.Types;
 using Xunit;
 
+// All editors share one static caret (MathCursor.Cursor), so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SYROBEX.Tests
 {
     /// <summary>
