@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -11,6 +12,7 @@ using SYROBEX.BaseShape;
 using SYROBEX.MathTree;
 using SYROBEX.MathTree.MetaData;
 using SYROBEX.MathTree.Types;
+using SYROBEX.Shapes;
 using Xunit;
 
 // All editors share one static caret (MathCursor.Cursor), so the tests run one at a time.
@@ -44,6 +46,15 @@ namespace SYROBEX.Tests
         public TestPanel Key(Keys key)
         {
             OnPreviewKeyDown(new PreviewKeyDownEventArgs(key));
+            return this;
+        }
+
+        public TestPanel Shift(bool down)
+        {
+            if (down)
+                OnKeyDown(new KeyEventArgs(Keys.ShiftKey | Keys.Shift));
+            else
+                OnKeyUp(new KeyEventArgs(Keys.ShiftKey));
             return this;
         }
 
@@ -141,6 +152,69 @@ namespace SYROBEX.Tests
         }
 
         [Fact]
+        public void ShiftArrowSelectsFromTheCaretWhereShiftIsPressed()
+        {
+            // Shift held for a capital letter, then released: the next Shift press anchors anew.
+            TestPanel panel = new TestPanel(false).Shift(true).Type("A").Shift(false).Type("bcd");
+            panel.Shift(true).Key(Keys.Left | Keys.Shift);
+            Selection[] selection = panel.Table.GetSelection();
+            Assert.Single(selection);
+            Assert.Equal(1, selection[0].Count);
+        }
+
+        [Fact]
+        public void ShapesInsertedAroundAMissingAnchorJoinTheBoxAndMeasureFromTheirCentre()
+        {
+            EditBox box = new EditBox();
+            ShapeBase[] shapes = { new CharShape('a'), new CharShape('b'), new CharShape('c'), new CharShape('d') };
+            box.InsertBefore(shapes[0], null);
+            box.InsertAfter(shapes[1], null);
+            box.InsertBefore(new ShapeCollection(shapes[2]), null);
+            box.InsertAfter(new ShapeCollection(shapes[3]), null);
+            foreach (ShapeBase shape in shapes)
+                Assert.Same(box, shape.Parent);
+
+            ShapeBase second = new TestPanel(false).Type("12").Table.Rows[0].Childs[1];
+            Point centre = second.GetGlobalLocation();
+            centre.Offset(second.Size.Width / 2, second.Size.Height / 2);
+            Assert.Equal(0, second.CalcLenght(centre));
+        }
+
+        [Fact]
+        public void MatrixLeavesRoomForBothBrackets()
+        {
+            MatrixShape matrix = new MatrixShape(1, 2);
+            ShapeBase lastCell = matrix.Childs[1];
+            lastCell.AddRange(new List<ShapeBase> { new CharShape('1'), new CharShape('2'), new CharShape('3') });
+            new TestPanel(false).Paste(new ShapeCollection(matrix));
+            matrix.UpdateSize();
+            Assert.True(lastCell.Location.X + lastCell.Size.Width <= matrix.Size.Width - 2 - matrix.Size.Height / 5);
+        }
+
+        [Fact]
+        public void ReplacedBrushesStillRenewTheirPens()
+        {
+            MathShapeOptions options = new MathShapeOptions();
+            options.FormulaBrush = new SYROBEX.Drawing.OCBrush(Color.Black);
+            options.FormulsBrushSelected = new SYROBEX.Drawing.OCBrush(Color.White);
+            Assert.Equal(Color.Black.ToArgb(), options.FormulaPen.Color.ToArgb());
+            Assert.Equal(Color.White.ToArgb(), options.FormulaPenSelected.Color.ToArgb());
+            options.FormulaBrush.Color1 = options.FormulaBrush.Color2 = Color.Red;
+            options.FormulsBrushSelected.Color1 = options.FormulsBrushSelected.Color2 = Color.Blue;
+            Assert.Equal(Color.Red.ToArgb(), options.FormulaPen.Color.ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), options.FormulaPenSelected.Color.ToArgb());
+        }
+
+        [Fact]
+        public void DisposedPanelLeavesTheSharedCaret()
+        {
+            TestPanel panel = new TestPanel(false);
+            panel.Dispose();
+            Delegate handlers = (Delegate)typeof(MathCursor).GetField("positionChange", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MathCursor.Cursor);
+            Assert.DoesNotContain(handlers.GetInvocationList(), handler => handler.Target == panel);
+        }
+
+        [Fact]
         public void SaveToImageDrawsTheFormula()
         {
             using (Image image = new TestPanel(true).Type("x^+1").SaveToImage(Color.White))
@@ -226,6 +300,21 @@ namespace SYROBEX.Tests
             Assert.False(dic.Contains(trigonometry));
             collection.Add(dic);
             Assert.NotNull(dic.GetFunctionByName("cos"));
+
+            // The control's dictionary holds its own catalogue instances.
+            FunctionDictionary control = new FunctionDictionary();
+            control.Add(new SYROBEX.MetaData.Trigonometry());
+            sin.Remove(control);
+            sin.Remove(control);
+            Assert.Null(control.GetFunctionByName("sin"));
+            sin.Add(control);
+            Assert.NotNull(control.GetFunctionByName("sin"));
+
+            // A collection whose functions are all hidden is shown again whole.
+            foreach (MyTreeNode node in collection.Nodes)
+                node.Remove(control);
+            collection.Add(control);
+            Assert.NotNull(control.GetFunctionByName("cos"));
         }
     }
 }

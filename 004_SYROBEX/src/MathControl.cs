@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -198,7 +199,9 @@ namespace SYROBEX
             using (MemoryStream stream = new MemoryStream(data))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                SYROBEX.MathTree.IExpression newRoot = formatter.Deserialize(stream) as SYROBEX.MathTree.IExpression;
+                formatter.Binder = new ExpressionBinder();
+                // Save writes no data for an empty control, and that loads as an empty control.
+                SYROBEX.MathTree.IExpression newRoot = data.Length == 0 ? null : formatter.Deserialize(stream) as SYROBEX.MathTree.IExpression;
                 this.LoadExpression(newRoot);
                 stream.Close();
             }
@@ -210,7 +213,8 @@ namespace SYROBEX
             using (MemoryStream stream = new MemoryStream())
             {
                 BinaryFormatter formater = new BinaryFormatter();
-                formater.Serialize(stream, this.Expression);
+                if (this.Expression != null)
+                    formater.Serialize(stream, this.Expression);
 
                 result = stream.ToArray();
 
@@ -218,6 +222,30 @@ namespace SYROBEX
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Lets Load read only what Save writes: the types of the expression tree and the lists
+        /// that hold them. Any other type in the data stops the load.
+        /// </summary>
+        private class ExpressionBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsExpressionType(type))
+                    throw new SerializationException("The data holds a type that is not part of an expression: " + typeName);
+                return type;
+            }
+
+            private static bool IsExpressionType(Type type)
+            {
+                if (type.IsArray)
+                    return IsExpressionType(type.GetElementType());
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                    return IsExpressionType(type.GetGenericArguments()[0]);
+                return type.Assembly == typeof(IExpression).Assembly || type == typeof(System.Collections.ArrayList);
+            }
         }
 
         public void LoadFromString(string strExpression, MathAttributeCollection attributeCollection)
@@ -513,10 +541,9 @@ namespace SYROBEX
             }
         }
 
-        public void Dispose()
+        public new void Dispose()
         {
-            this.license.Dispose();
-            this.license = null;
+            base.Dispose();
         }
 
 
@@ -533,6 +560,11 @@ namespace SYROBEX
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing && this.license != null)
+            {
+                this.license.Dispose();
+                this.license = null;
             }
             base.Dispose(disposing);
         }

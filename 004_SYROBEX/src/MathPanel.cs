@@ -78,6 +78,10 @@ namespace SYROBEX
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                MathCursor.Cursor.PositionChange -= new EventHandler(Cursor_PositionChange);
+            }
             base.Dispose(disposing);
         }
 
@@ -124,9 +128,9 @@ namespace SYROBEX
 
             table = new MathTable(this, board);
 
-            // MathCursor.Cursor is one caret shared by every panel, so each panel subscribes here,
-            // and CorrectScrolls drops the events whose focused shape belongs to another panel's
-            // board.
+            // MathCursor.Cursor is one caret shared by every panel, so each panel subscribes here
+            // and unsubscribes in Dispose, and CorrectScrolls drops the events whose focused shape
+            // belongs to another panel's board.
             MathCursor.Cursor.PositionChange += new EventHandler(Cursor_PositionChange);
 
             table.ValueChanged += new EventHandler(table_ValueChanged);
@@ -541,6 +545,11 @@ namespace SYROBEX
         /// </summary>
         private void MathPanel_KeyUp(object sender, KeyEventArgs e)
         {
+            // Shift released without a selection: the next Shift press anchors at the caret again.
+            if (e.KeyCode == Keys.ShiftKey && !table.IsContainsSelectedShape)
+            {
+                shiftPressLocation = Point.Empty;
+            }
             ShapeBase shape = MathCursor.Cursor.FocusedShape;
             if (shape != null)
             {
@@ -879,7 +888,8 @@ namespace SYROBEX
         private void MathPanel_KeyDown(object sender, KeyEventArgs e)
         {
             // Key repeat fires KeyDown while Shift is held, so only the first press records the
-            // anchor; it is cleared only when the selection is disposed.
+            // anchor; it is cleared when the selection is disposed, or when Shift is released
+            // without a selection.
             if (e.KeyCode == Keys.ShiftKey && shiftPressLocation == Point.Empty)
             {
                 shiftPressLocation = MathCursor.Cursor.GetGlobalLocation();

@@ -79,7 +79,7 @@ namespace SYROBEX
         public MathShapeOptions()
         {
             this.textFont = new Font("Times New Roman", 17, FontStyle.Italic);
-            this.nullTextFont = new Font("Calibry", 17, FontStyle.Italic);
+            this.nullTextFont = new Font("Calibri", 17, FontStyle.Italic);
             this.errorLinearPen = new Pen(new LinearGradientBrush(new Point(0, 0), new Point(5, 5), Color.White, Color.Red), 1.5f);
             // attach
             this.formulaBrush.ValueChanged += new SYROBEX.Drawing.PropertyChangedEventHandler(this.formulaBrush_ValueChanged);
@@ -265,11 +265,13 @@ namespace SYROBEX
             get { return this.formulsBrushSelected; }
             set
             {
+                // The change handler moves to the new brush, and the selected pens cached from the
+                // old brush are dropped.
+                this.formulsBrushSelected.ValueChanged -= new SYROBEX.Drawing.PropertyChangedEventHandler(formulsBrushSelected_ValueChanged);
                 this.formulsBrushSelected = value;
+                this.formulsBrushSelected.ValueChanged += new SYROBEX.Drawing.PropertyChangedEventHandler(formulsBrushSelected_ValueChanged);
                 this.formulaSlimPenSelected = null;
                 this.formulaPenSelected = null;
-                // Changing the brush object also drops the selected pens cached from the old
-                // brush.
                 if (this.onChanged != null) { this.onChanged(false, true); }
             }
         }
@@ -293,7 +295,9 @@ namespace SYROBEX
             get { return this.formulaBrush; }
             set
             {
+                this.formulaBrush.ValueChanged -= new SYROBEX.Drawing.PropertyChangedEventHandler(this.formulaBrush_ValueChanged);
                 this.formulaBrush = value;
+                this.formulaBrush.ValueChanged += new SYROBEX.Drawing.PropertyChangedEventHandler(this.formulaBrush_ValueChanged);
                 this.formulaSlimPen = null;
                 this.formulaPen = null;
                 if (this.onChanged != null) { this.onChanged(false, true); }

@@ -114,11 +114,10 @@ namespace SYROBEX
             }
             set
             {
-                // The value is stored before the check, so after the exception Dock still holds
-                // None or Fill until it is set again.
-                dock = value;
-                if (dock == DockStyle.None || dock == DockStyle.Fill)
+                // The value is checked before it is stored, so a refused value leaves Dock as it was.
+                if (value == DockStyle.None || value == DockStyle.Fill)
                     throw new InvalidEnumArgumentException("can not set DockStyle.None or DockStyle.Fill");
+                dock = value;
                 UpdateSettings();
             }
         }
@@ -253,7 +252,12 @@ namespace SYROBEX
             }
             set
             {
+                // The rebuild handler moves from the old brush to the new one.
+                if (borderBrush != null)
+                    borderBrush.ValueChanged -= Items_collectionItemsChange;
                 borderBrush = value;
+                if (borderBrush != null)
+                    borderBrush.ValueChanged += Items_collectionItemsChange;
                 UpdateSettings();
             }
         }
@@ -271,7 +275,12 @@ namespace SYROBEX
             }
             set
             {
+                // The rebuild handler moves from the old brush to the new one.
+                if (backgaundBrush != null)
+                    backgaundBrush.ValueChanged -= Items_collectionItemsChange;
                 backgaundBrush = value;
+                if (backgaundBrush != null)
+                    backgaundBrush.ValueChanged += Items_collectionItemsChange;
                 UpdateSettings();
             }
         }
@@ -406,8 +415,8 @@ namespace SYROBEX
                 }
             }
 
-            // User items are copied as image-only MItems with no OriginFunc, so clicking one calls
-            // OnClickEvent with a null function.
+            // User items are copied as image-only MItems with no OriginFunc; clicking or dragging
+            // one calls OnClickEvent or OnDragDropEvent with a null function, which does nothing.
             foreach (ToolStripItem i in Items)
             {
                 // A separator closes the current group; two separators in a row, or one first, add
@@ -468,6 +477,7 @@ namespace SYROBEX
                             if (func.ShowInPalette)
                             {
                                 ToolStripButton btngr = new ToolStripButton(func.Name);
+                                btngr.Name = func.Name;
                                 btngr.DisplayStyle = ToolStripItemDisplayStyle.Image;
                                 if (func.ImageIndex >= 0)
                                     btngr.Image = Images.Images[func.ImageIndex];
@@ -486,6 +496,7 @@ namespace SYROBEX
                                 if (item.IsUsed != BaseFunction.UsedStatus.Hide)
                                 {
                                     ToolStripButton btn = new ToolStripButton(item.Name);
+                                    btn.Name = item.Name;
                                     if (item.ImageIndex >= 0)
                                         btn.Image = Images.Images[item.ImageIndex];
                                     btn.Click += bFunc_Click;
@@ -586,9 +597,9 @@ namespace SYROBEX
                 case PaletteStyle.Menu:
                     UpdatePalette_Menu(metadata, menu);
                     break;
-                // UserStyle1 draws nothing here; UpdatePalette_UserStyle1 is never called from
-                // this switch, so an override must be called some other way.
+                // UserStyle1 is built by an override of UpdatePalette_UserStyle1.
                 case PaletteStyle.UserStyle1:
+                    UpdatePalette_UserStyle1(metadata, menu);
                     break;
             }
 
@@ -634,6 +645,8 @@ namespace SYROBEX
         /// <param name="e">MouseEventArgs</param>
         internal void OnClickEvent(MouseEventArgs e, BaseFunction func, string itemname)
         {
+            if (func == null)
+                return;
             // A function with no Expression is taken as a user function: its UserFunction is
             // pasted as it is, instead of an empty template built from the function.
             IExpression expression = func.Expression;
@@ -658,8 +671,9 @@ namespace SYROBEX
         /// <param name="e">MouseEventArgs</param>
         internal void OnDragDropEvent(MouseEventArgs e, BaseFunction func, string itemname)
         {
-            // When drag and drop is off, the event and OnDragDrop are not raised either.
-            if (!allowDragDrop)
+            // When drag and drop is off, the event and OnDragDrop are not raised either; nor for a
+            // user item, which has no function.
+            if (!allowDragDrop || func == null)
                 return;
 
             //Generate palette item and draw it on the SYROBEX control

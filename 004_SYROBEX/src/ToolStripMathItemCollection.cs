@@ -36,11 +36,12 @@ namespace SYROBEX
         }
 
         /// <summary>
-        /// Raised once per call rather than once per item, even when c is empty.
+        /// Raised once per call rather than once per item, even when c is empty. The base
+        /// methods used here and below do not call the overrides, which raise the event too.
         /// </summary>
         public override void AddRange(ICollection c)
         {
-            base.AddRange(c);
+            base.InsertRange(Count, c);
             if (CollectionItemsChange != null)
                 CollectionItemsChange();
         }
@@ -68,7 +69,9 @@ namespace SYROBEX
 
         public override void Remove(object obj)
         {
-            base.Remove(obj);
+            int index = IndexOf(obj);
+            if (index >= 0)
+                base.RemoveAt(index);
             if (CollectionItemsChange != null)
                 CollectionItemsChange();
         }
@@ -89,7 +92,7 @@ namespace SYROBEX
 
         public override void Reverse()
         {
-            base.Reverse();
+            base.Reverse(0, Count);
             if (CollectionItemsChange != null)
                 CollectionItemsChange();
         }
@@ -103,14 +106,14 @@ namespace SYROBEX
 
         public override void Sort()
         {
-            base.Sort();
+            base.Sort(0, Count, Comparer.Default);
             if (CollectionItemsChange != null)
                 CollectionItemsChange();
         }
 
         public override void Sort(System.Collections.IComparer comparer)
         {
-            base.Sort(comparer);
+            base.Sort(0, Count, comparer);
             if (CollectionItemsChange != null)
                 CollectionItemsChange();
         }

@@ -517,7 +517,7 @@ namespace SYROBEX.BaseShape
         protected Point CalcCentor()
         {
             Size size = Size;
-            return new Point(size.Width / 2 + Location.X, Size.Height / 2 + Location.Y);
+            return new Point(size.Width / 2, Size.Height / 2);
         }
 
         public float CalcLenghtTop(Point globalPoint)
@@ -538,8 +538,8 @@ namespace SYROBEX.BaseShape
 
         public float CalcLenght(Point globalPoint)
         {
-             // The distance is measured from the shape's centre. CalcCentor adds Location, and
-             // Convert2Screen adds it again.
+             // The distance is measured from the shape's centre. CalcCentor gives it in the
+             // shape's own coordinates, and Convert2Screen adds Location.
              Point point = Convert2Screen(CalcCentor());
             float dx = point.X - globalPoint.X;
             float dy = point.Y - globalPoint.Y;
@@ -1020,11 +1020,10 @@ namespace SYROBEX.BaseShape
         {
             foreach (ShapeBase child in Childs)
             {
-                // Here the parent link is cleared before OnRemove. The base OnRemove then has no
-                // parent to notify, so no change notice leaves the child. No resize follows
-                // either.
-                child.Parent = null;
+                // OnRemove runs while the parent link is still set, so the base OnRemove sends the
+                // change notice up, as RemoveChild does. No resize follows.
                 child.OnRemove();           
+                child.Parent = null;
             }
             Childs.Clear();            
         }
@@ -1059,8 +1058,7 @@ namespace SYROBEX.BaseShape
 
         public void InsertBefore(ShapeCollection itemr, ShapeBase before)
         {
-            // When the anchor is not a child, the items are appended at the end. On that path the
-            // parent links are not set.
+            // When the anchor is not a child, the items are appended at the end.
             for (int i = 0; i < childs.Count; i++)
             {
                 ShapeBase child = childs[i];
@@ -1074,6 +1072,7 @@ namespace SYROBEX.BaseShape
                     return;
                 }
             }
+            itemr.SetParent(this);
             childs.AddRange(itemr.GetList());
             OnValueChanged(this);
             if (Parent != null)
@@ -1095,6 +1094,7 @@ namespace SYROBEX.BaseShape
                     return;
                 }
             }
+            item.Parent = this;
             childs.Add(item);
             OnValueChanged(this);
             if (Parent != null)
@@ -1104,7 +1104,7 @@ namespace SYROBEX.BaseShape
         public void InsertAfter(ShapeBase item, ShapeBase after)
         {
             // Insertion is right after the first child equal to the anchor. When no child matches,
-            // the item goes to the end without its parent being set.
+            // the item goes to the end.
             for (int i = 0; i < childs.Count; i++)
             {
                 ShapeBase child = childs[i];
@@ -1117,6 +1117,7 @@ namespace SYROBEX.BaseShape
                     return;
                 }
             }
+            item.Parent = this;
             childs.Add(item);
             OnValueChanged(this);
             if (Parent != null)
@@ -1137,6 +1138,7 @@ namespace SYROBEX.BaseShape
                     return;
                 }
             }
+            itemr.SetParent(this);
             childs.AddRange(itemr.GetList());
             OnValueChanged(this);
             if (Parent != null)

@@ -28,10 +28,15 @@ namespace SYROBEX.DevelopmentEditors
             }
             set
             {
-                // Writes only when the value changes, leaving an unchanged option untouched.
+                // Writes only when the value changes, leaving an unchanged option untouched. The
+                // change service is told, so the designer saves the change and can undo it.
                 if (value != Multiline)
                 {
+                    IComponentChangeService service = (IComponentChangeService)GetService(typeof(IComponentChangeService));
+                    PropertyDescriptor options = TypeDescriptor.GetProperties(m_owner.Component)["ContenttDrawOptions"];
+                    service.OnComponentChanging(m_owner.Component, options);
                     ((MathControl)m_owner.Component).ContenttDrawOptions.Multiline = value;
+                    service.OnComponentChanged(m_owner.Component, options, null, null);
                 }
             }
         }

@@ -118,7 +118,7 @@ namespace SYROBEX.DevelopmentEditors
 			{
 				if(IsFunction())
 				{
-					BaseFunction find = dic.GetFunctionByName( this.function.Name );
+					BaseFunction find = FindFunction( dic );
 					find.IsUsed = BaseFunction.UsedStatus.To_Hide;
 
 					Hide();
@@ -180,9 +180,22 @@ namespace SYROBEX.DevelopmentEditors
 				{
 					this.function.IsUsed = BaseFunction.UsedStatus.To_Show;
 
-					BaseFunction find = dic.GetFunctionByName( this.function.Name );
+					BaseFunction find = FindFunction( dic );
 					if(find != null)
 						find.IsUsed = BaseFunction.UsedStatus.To_Show;
+				}
+				else
+				{
+					// A collection already in the dictionary has its hidden functions shown again.
+					foreach(BaseFunction func in dic.GetFunctionCollection( this.collection ).GetList())
+					{
+						func.IsUsed = BaseFunction.UsedStatus.To_Show;
+					}
+
+					foreach(MyTreeNode node in Nodes)
+					{
+						node.Show();
+					}
 				}
 			}
 			else
@@ -285,6 +298,18 @@ namespace SYROBEX.DevelopmentEditors
 			}
 
 			return false;
+		}
+
+		/// <summary>
+		/// The dictionary's own entry for this node's function, shown or hidden: the dictionary
+		/// may hold other instances than the tree.
+		/// </summary>
+		private BaseFunction FindFunction( FunctionDictionary dic )
+		{
+			BaseFunctionCollection col = this.collection == null ? null : dic.GetFunctionCollection( this.collection );
+			if(col == null)
+				return dic.GetFunctionByName( this.function.Name );
+			return Array.Find( col.GetList(), delegate( BaseFunction func ) { return func.Name == this.function.Name; } );
 		}
 
 		/// <summary>

@@ -36,12 +36,13 @@ namespace SYROBEX.Drawing
         }
 
         /// <summary>
-        /// Clears the cached brush before raising the event, so a handler that calls GetBrush gets
-        /// one built from the new settings. A null property name reports that every property may
-        /// have changed.
+        /// Disposes and clears the cached brush before raising the event, so a handler that calls
+        /// GetBrush gets one built from the new settings. A null property name reports that every
+        /// property may have changed.
         /// </summary>
         private void OnPropertyChanged()
         {
+            if (chacheBrush != null) { chacheBrush.Dispose(); }
             chacheBrush = null;
             if (ValueChanged != null) { ValueChanged(); }
         }

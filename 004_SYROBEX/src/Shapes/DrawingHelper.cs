@@ -24,6 +24,8 @@ namespace SYROBEX.Shapes
             Region[] regions = g.MeasureCharacterRanges( System.Convert.ToString(text),font,textBounds,stringFormat);
 
             RectangleF charRect = regions[0].GetBounds(g);
+            regions[0].Dispose();
+            stringFormat.Dispose();
 
             float leftOffset = charRect.Location.X-startPoint.X;
             float topOffset = charRect.Location.Y-startPoint.Y;

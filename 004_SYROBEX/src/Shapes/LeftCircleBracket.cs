@@ -190,6 +190,7 @@ namespace SYROBEX.Shapes
             {
                 Font font = new Font(SystemFonts.DefaultFont.FontFamily, this.Font.Size); ;
                 DrawingHelper.DrawChar(g, font, p, '(', GetBrush(toImg));
+                font.Dispose();
             }
             else
             {
@@ -206,6 +207,7 @@ namespace SYROBEX.Shapes
 
                 g.FillPath(GetBrush(toImg), path);
                 g.DrawPath(GetBrecketPen(toImg), path);
+                path.Dispose();
             }
             base.DrawIt(g, toImg, spoint);
         }

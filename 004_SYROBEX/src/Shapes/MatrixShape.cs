@@ -126,9 +126,9 @@ namespace SYROBEX.Shapes
                 totalWidth = locationX + wcol[wcol.Length - 1];
             }
 
-            // Adds the bracket width once more for the right bracket plus 4 pixels for the 2-pixel
-            // insets on each side.
-            return new Size(totalWidth + brecketWidth + 4, totalHeith);
+            // The cells start after the left bracket; the right bracket's width follows them, plus
+            // 4 pixels for the 2-pixel insets on each side.
+            return new Size(totalWidth + 2 * brecketWidth + 4, totalHeith);
         }
 
         #region Рисовальщик
@@ -196,6 +196,7 @@ namespace SYROBEX.Shapes
 
             g.FillPath(GetBrush(toImg), pathLeft);
             g.DrawPath(GetBrecketPen(toImg), pathLeft);
+            pathLeft.Dispose();
 
             GraphicsPath pathRight = new GraphicsPath();
 
@@ -214,6 +215,7 @@ namespace SYROBEX.Shapes
 
             g.FillPath(GetBrush(toImg), pathRight);
             g.DrawPath(GetBrecketPen(toImg), pathRight);
+            pathRight.Dispose();
         }
 
         #endregion

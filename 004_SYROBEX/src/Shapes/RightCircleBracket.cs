@@ -233,6 +233,7 @@ namespace SYROBEX.Shapes
             {
                 Font f = new Font(SystemFonts.DefaultFont.FontFamily, Font.Size);
                 DrawingHelper.DrawChar(g, f, LocetionPoint, ')', GetBrush(toImg));
+                f.Dispose();
             }
             else
             {
@@ -254,6 +255,7 @@ namespace SYROBEX.Shapes
 
                 g.FillPath(GetBrush(toImg), path);
                 g.DrawPath(GetBrecketPen(toImg), path);
+                path.Dispose();
 
             }
             base.DrawIt(g, toImg, spoint);

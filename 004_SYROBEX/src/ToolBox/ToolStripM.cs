@@ -86,6 +86,7 @@ namespace SYROBEX.ToolBox
                     g.DrawLine(p, rect.Left, rect.Top, rect.Right, rect.Top);
                 else
                     g.DrawLine(p, rect.Left, rect.Top, rect.Left, rect.Bottom);
+                p.Dispose();
             }
 
             if (glassButtonBrush == null)

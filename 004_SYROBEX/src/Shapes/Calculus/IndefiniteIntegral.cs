@@ -84,13 +84,13 @@ namespace SYROBEX.Shapes.Calculus
             if (mainValue != null)
             {
                 int heightBetweenCenter = mainValue.Size.Height / 2;
-                // Keeps the last MainAuto child's rise above the integrand's middle, used to shift
-                // the integrand down and enlarge the height symmetrically.
+                // Keeps the largest rise of a MainAuto child above the integrand's middle, used to
+                // shift the integrand down and enlarge the height symmetrically.
                 foreach (ShapeBase shape in mainValue.Childs)
                 {
                     if (shape.AlgVCentor == AlgCalcVCentor.MainAuto)
                     {
-                        maxAbovecenter = shape.VCentor - heightBetweenCenter;
+                        maxAbovecenter = Math.Max(maxAbovecenter, shape.VCentor - heightBetweenCenter);
                     }
                 }
             }
@@ -186,6 +186,7 @@ namespace SYROBEX.Shapes.Calculus
 
             g.DrawPath(pen, spath);
             g.FillPath(brush, spath);
+            spath.Dispose();
 
 
         }

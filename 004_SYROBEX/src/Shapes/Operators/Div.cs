@@ -100,12 +100,12 @@ namespace SYROBEX.Shapes.Operators
 
           int lNewWidth = Math.Max(this.mainValue.Size.Width, this.denominatorValue.Size.Width) + this.Font.Height / 4;
 
-            if (this.mainValue.Size.Width < this.Size.Width)
+            if (this.mainValue.Size.Width < lNewWidth)
             {
                 this.mainValue.Location = new Point((lNewWidth - this.mainValue.Size.Width) / 2, this.mainValue.Location.Y);
             }
 
-            if (this.denominatorValue.Size.Width < this.Size.Width)
+            if (this.denominatorValue.Size.Width < lNewWidth)
             {
                 this.denominatorValue.Location = new Point((lNewWidth - this.denominatorValue.Size.Width) / 2, this.denominatorValue.Location.Y);
             }

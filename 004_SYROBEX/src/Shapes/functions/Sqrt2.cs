@@ -121,6 +121,7 @@ namespace SYROBEX.Shapes.functions
             path.AddLine(p.X + lineHeight, p.Y + 0.70f * s.Height + lineHeight, p.X, p.Y + 0.70f * s.Height);
             g.DrawPath(GetLinePen(toImg), path);
             g.FillPath(GetBrush(toImg), path);
+            path.Dispose();
             base.DrawIt(g, toImg, spoint);
         }
     }
