@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SYROBEX.MathTree;
 using SYROBEX.MathTree.Functions;
 using SYROBEX.MathTree.Functions.Trigonometry;
+using SYROBEX.MathTree.Helpers;
 using SYROBEX.MathTree.MetaData;
 using SYROBEX.MathTree.Operations;
 using SYROBEX.MathTree.Types;
@@ -76,12 +77,43 @@ namespace SYROBEX.Tests
             Assert.Equal(Math.Exp(x) + Math.Log(x) + Math.Log10(x), Eval("exp(x) + ln(x) + log(x)", x), 10);
             Assert.Equal(Math.Sqrt(x) * 24, Eval("sqrt(x) * factorial(4)", x), 10);
             Assert.Equal(x + 2 + 1, Eval("min(x, 2) + max(x, 2) + mod(7, 3)", x), 10);
+
+            FunctionDictionary functions = Functions();
+            functions.Add(new BaseFunction("dfact", new Factorial(new AbstractAttribute(), 2)));
+            IExpression dfact = BaseExpression.Parse("dfact(5)", new Dictionary<Guid, IExpression>(), functions, new MathAttributeCollection());
+            Assert.Equal(15, ((ScalarConstInt)dfact.Execute()).Number);
+            Assert.Equal(24, Pochhammer.Calc(2, 3));
+            Assert.Equal(1, Pochhammer.Calc(2, 0));
+        }
+
+        [Fact]
+        public void NonIntegerConstantsStayInTheTreeWithTheirValues()
+        {
+            BaseConst text = new BaseConst(new MathType(PhisicalMathTypes.String));
+            Assert.IsType<Mod>(new Mod(text, new ScalarConstInt(2)).Execute());
+
+            ScalarAttrInt x = new ScalarAttrInt("x");
+            x.Value = text;
+            MathAttributeCollection values = new MathAttributeCollection();
+            values.Add(x);
+            Assert.Same(text, ((Sqrt)new Sqrt(x).Execute(values)).Expression);
+        }
+
+        [Fact]
+        public void DigitBlocksRoundWithOneCarryAndRegroupLowBlockFirst()
+        {
+            int dot;
+            Assert.Equal(new ulong[] { 0, 8, 1 }, IntegerOperationsHelper.Round(new ulong[] { 1, 99999995, 7, 1 }, 24, out dot));
+            Assert.Equal(new ulong[] { 0, 0, 0, 1 }, IntegerOperationsHelper.Round(new ulong[] { 1, 99999995, 99999999, 99999999 }, 24, out dot));
+            Assert.Equal(new ulong[] { 5678, 1234, 9 }, IntegerOperationsHelper.ReSepparateDigits(new ulong[] { 12345678, 9 }, 4));
         }
 
         [Fact]
         public void DefiniteIntegralIsComputedOverTheLimits()
         {
             Assert.Equal(8, ((ScalarConstInt)Parse("integral(x, x, 4, 0)").Execute()).Number, 2);
+            Assert.Equal(-8, ((ScalarConstInt)Parse("integral(x, x, 0, 4)").Execute()).Number, 2);
+            Assert.Equal(6, ((ScalarConstInt)Parse("integral(3, x, 2, 0)").Execute()).Number, 10);
             Assert.IsType<DefiniteIntegral>(Parse("integral(x, x, a, 0)").Execute());
         }
 

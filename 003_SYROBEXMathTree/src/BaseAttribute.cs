@@ -201,11 +201,14 @@ namespace SYROBEX.MathTree
 			return true;
 		}
 
+		/// <summary>
+		/// One generator for all names: new ones seeded by the clock in quick succession would
+		/// repeat the same name.
+		/// </summary>
+		private static readonly Random rnd = new Random();
+
 		public static string GenerateAttributeName()
 		{
-			// A new Random is seeded by the clock, so calls made close together can return the
-			// same name.
-			Random rnd = new Random();
 			char[] chars =
 			{ 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h', 'x', 'y',  'z', 'p' };
 			// The first character comes only from the first nine entries and the second from the

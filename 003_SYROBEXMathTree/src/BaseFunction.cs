@@ -294,8 +294,7 @@ namespace SYROBEX.MathTree
         #region Переписанные методы
 
         /// <summary>
-        /// Equality uses the name alone, but GetHashCode uses ToString, which also includes the
-        /// parameters, so two equal functions may hash differently.
+        /// Equality and GetHashCode use the name alone.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -315,7 +314,7 @@ namespace SYROBEX.MathTree
 
         public override int GetHashCode()
         {
-            return this.ToString().GetHashCode();
+            return this.name == null ? 0 : this.name.GetHashCode();
         }
 
         public override string ToString()

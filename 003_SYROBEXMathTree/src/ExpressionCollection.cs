@@ -29,8 +29,7 @@ namespace SYROBEX.MathTree
 
 		public object SyncRoot
 		{
-			// Each call returns a new array, so locking on SyncRoot never excludes another caller.
-			get { return this.collection.ToArray(); }
+			get { return ((ICollection)this.collection).SyncRoot; }
 		}
 
 		public bool IsSynchronized

@@ -148,8 +148,8 @@ namespace SYROBEX.MathTree.Functions
 				// Partially evaluated: free attributes remain inside the exponent.
 				return new Exp(exprExecutedValue);
 			}
-			// A type other than a scalar Integer is returned unevaluated as a copy.
-			return this.Clone();
+			// A type other than a scalar Integer is returned over the evaluated argument.
+			return new Exp(exprExecutedValue);
 		}
 
 		/// <summary>

@@ -234,10 +234,10 @@ namespace SYROBEX.MathTree.Functions
             IExpression upperExec   = this.upperLimit.Execute(attributes);
             IExpression lowerExec   = this.lowerLimit.Execute(attributes);
 
-            // A constant integrand is returned as it is, not multiplied by the interval length.
-            if (execMainVal is ScalarConstInt)
+            // A constant integrand over constant limits is the constant times the interval length.
+            if (execMainVal is ScalarConstInt && upperExec is ScalarConstInt && lowerExec is ScalarConstInt)
             {
-                return execMainVal;
+                return new ScalarConstInt((execMainVal as ScalarConstInt).Number * ((upperExec as ScalarConstInt).Number - (lowerExec as ScalarConstInt).Number));
             }
 
             attrType = execMainVal.MathType;
@@ -254,9 +254,10 @@ namespace SYROBEX.MathTree.Functions
 
                 double b = (upperExec as ScalarConstInt).Number;
                 double a = (lowerExec as ScalarConstInt).Number;
-                // About 1000 steps per unit of interval length, so each step is close to 0.001
-                // wide. For a=0 and b=2 that gives p=2000 and h=0.001.
-                double p = 1000 * (b - a);
+                // About 1000 steps per unit of interval length, so each step is at most 0.001
+                // wide. For a=0 and b=2 that gives p=2000 and h=0.001; for b below a the steps
+                // go down, and the result is negated.
+                double p = Math.Ceiling(Math.Abs(1000 * (b - a)));
 
                 // На сколько маленький промежуток dx
                 double h = (b - a) / p;
@@ -273,7 +274,9 @@ namespace SYROBEX.MathTree.Functions
                 collect.Add(tempInt);
 
                 // Each step moves x forward by h, evaluates y there and adds the trapezoid area
-                // h*(y_prev+y)/2. y starts at 0 rather than f(a).
+                // h*(y_prev+y)/2. y starts at f(a).
+                tempInt.Value = new ScalarConstInt(x);
+                y = (execMainVal.Execute(collect) as ScalarConstInt).Number;
                 for (int i = 0; i < p; i++)
                 {
                     x = x + h;

@@ -139,7 +139,7 @@ namespace SYROBEX.MathTree.Functions
             MathType resType=null;
 
             // Both operands are evaluated first; the result type is taken from the divisor, the
-            // last one evaluated.
+            // last one evaluated, and folds only when the value has the same type.
             IExpression exec1 = this.expression.Execute(inAttributes);
             attrCollect.Add(exec1);
             
@@ -161,7 +161,7 @@ namespace SYROBEX.MathTree.Functions
                 {
                     throw new Exception("Type mismatch");
                 }
-                if (resType.IsScalar && resType.PhisicalType == PhisicalMathTypes.Integer)
+                if (resType.IsScalar && resType.PhisicalType == PhisicalMathTypes.Integer && resType.Equals(exec1.MathType))
                 {
                     return Calc(exec1 as ScalarConstInt, exec2 as ScalarConstInt);
                 }
@@ -171,7 +171,7 @@ namespace SYROBEX.MathTree.Functions
                 return new Mod(exec1, exec2);
             }
 
-            return this.Clone();
+            return new Mod(exec1, exec2);
         }
 
         #endregion

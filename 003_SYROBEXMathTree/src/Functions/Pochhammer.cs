@@ -23,8 +23,8 @@ namespace SYROBEX.MathTree.Functions
 		/// <returns></returns>
 		public static double Calc(double a, ulong n)
 		{
-			// The sign is forced negative, so the result is never positive.
-			return -Math.Abs(CalcM(a, n));
+			// CalcM(a, n) is -(a)n for n above zero.
+			return n == 0 ? 1 : -CalcM(a, n);
 		}
 	}
 }

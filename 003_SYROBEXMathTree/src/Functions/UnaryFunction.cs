@@ -87,7 +87,7 @@ namespace SYROBEX.MathTree.Functions
 				throw new Exception("Type mismatch!");
 			if (resultType.IsScalar && resultType.PhisicalType == PhisicalMathTypes.Integer)
 				return new ScalarConstInt(Calc((exprExecutedValue as ScalarConstInt).Number));
-			return this.Clone();
+			return FillAttributes(new List<IExpression> { exprExecutedValue });
 		}
 	}
 }

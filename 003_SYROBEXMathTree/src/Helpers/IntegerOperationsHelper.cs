@@ -89,12 +89,17 @@ namespace SYROBEX.MathTree.Helpers
 
                 if (finalDigit >= IntegerOperationsHelper.BaseValue)
                 {
-                    // On reaching BaseValue the block becomes zero, and the amount added is passed
-                    // up as the carry.
-                    bitOverLoad = finalDigit - currDigit;
+                    // On reaching BaseValue the block becomes zero, and 1 is passed up as the carry.
+                    bitOverLoad = 1;
                     finalDigit = 0;
                 }
                 newSumm[i] = finalDigit;
+            }
+            // A carry out of the top block becomes a new top block.
+            if (bitOverLoad > 0)
+            {
+                Array.Resize(ref newSumm, newSumm.Length + 1);
+                newSumm[newSumm.Length - 1] = bitOverLoad;
             }
             // The dot moves left by the dropped digits, e.g. 27 - 1*8 = 19.
             outDotpostion=inDotposition-offSet*lenOsn;
@@ -150,9 +155,7 @@ namespace SYROBEX.MathTree.Helpers
                     sk = string.Empty;
                 }
             }
-            // Groups were collected least significant first; the reverse makes the most
-            // significant block come first, the opposite of the input order.
-            retVal.Reverse();
+            // Groups were collected least significant first, the order of the input.
             return retVal.ToArray();
         }
 

@@ -58,8 +58,7 @@ namespace SYROBEX.MathTree.Operations
 		/// <param name="collect">Первый элемент в коллекции есть аргумент нашего объекта</param>
 		public Factorial(List<IExpression> collect)
 		{
-			// Leaves n at its default of 1, so filling a double factorial yields a single
-			// factorial.
+			// Leaves n at its default of 1; FillAttributes carries a double factorial's order over.
 			if (collect.Count < 1)
 				throw new MathArgumentExeption("Insufficient attributes!");
 			this.expression = collect[0];
@@ -90,7 +89,9 @@ namespace SYROBEX.MathTree.Operations
 		/// <returns></returns>
 		public override BaseExpression FillAttributes(List<IExpression> collect)
 		{
-			return new Factorial(collect);
+			Factorial result = new Factorial(collect);
+			result.n = this.n;
+			return result;
 		}
 
 		/// <summary><see cref="BaseExpression.GetText"/></summary>
@@ -163,7 +164,7 @@ namespace SYROBEX.MathTree.Operations
 			{
 				return new Factorial(exprExecutedValue, n);
 			}
-			return this.Clone();
+			return new Factorial(exprExecutedValue, n);
 		}
 
 		/// <summary> <see cref="BaseExpression.TypeName" /></summary>

@@ -143,7 +143,7 @@ namespace SYROBEX.MathTree.Operations
 				// returned.
 				return new Sqrt(exprExecutedValue);
 			}
-			return this.Clone();
+			return new Sqrt(exprExecutedValue);
 		}
 
 		/// <summary>

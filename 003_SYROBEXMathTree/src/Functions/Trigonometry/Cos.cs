@@ -93,7 +93,7 @@ namespace SYROBEX.MathTree.Functions.Trigonometry
         /// <summary>
         /// The argument is evaluated first. If it still lacks values, a new Cos wraps the partly
         /// evaluated argument. If it has values, an integer scalar is computed and any other type
-        /// returns an unevaluated copy.
+        /// returns a new node over the evaluated argument.
         /// </summary>
         public override IExpression Execute(MathAttributeCollection inAttributes)
         {
@@ -130,7 +130,7 @@ namespace SYROBEX.MathTree.Functions.Trigonometry
                 return new Cos(execExpr);
             }
 
-            return this.Clone();
+            return new Cos(execExpr);
         }
 
         public static ScalarConstInt Calc(ScalarConstInt expr)

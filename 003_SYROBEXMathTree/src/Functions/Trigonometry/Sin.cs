@@ -98,7 +98,7 @@ namespace SYROBEX.MathTree.Functions.Trigonometry
         /// <summary>
         /// The argument is evaluated first. If it still lacks values, a new Sin wraps the partly
         /// evaluated argument. If it has values, an integer scalar is computed and any other type
-        /// returns an unevaluated copy.
+        /// returns a new Sin over the evaluated argument.
         /// </summary>
         public override IExpression Execute(MathAttributeCollection inAttributes)
         {
@@ -136,7 +136,7 @@ namespace SYROBEX.MathTree.Functions.Trigonometry
                 return new Sin(execExpr);
             }
 
-            return this.Clone();
+            return new Sin(execExpr);
         }
 
 
