@@ -125,7 +125,7 @@ namespace Chedit
             
             PointF maxy = new PointF((float)xmax, (float)yxmax);
             PointF miny = new PointF((float)xmin, (float)yxmin);
-            for (int i = 0; i < 100; i++)
+            for (int i = 0; i <= changeAmountX; i++)
             {
                 double curpoint = F(currentPointX);
                 if (curpoint > maxy.Y)
@@ -155,6 +155,7 @@ namespace Chedit
                     prevState = false;
                 }
                 
+                currentPointValue = curpoint;
                 currentPointX += step;
             }
 
@@ -265,7 +266,10 @@ namespace Chedit
                         continue;
                     }
 
-                    int y = rect.Bottom - Convert.ToInt32((currentPointValue + DownY) * dy);
+                    // The scaled value is kept just outside the area, so it converts without
+                    // overflow and is clamped below.
+                    double scaledY = Math.Max(-1, Math.Min(rect.Height + 1, (currentPointValue + DownY) * dy));
+                    int y = rect.Bottom - Convert.ToInt32(scaledY);
                     int x = Convert.ToInt32(dx * (currentPointX + LeftX) + rect.Left);
                     Point currentPoint = new Point(x, y);
 
@@ -275,7 +279,8 @@ namespace Chedit
                     if (y > rect.Bottom)
                         currentPoint = new Point(x, rect.Bottom);
 
-                    if (i > 0)
+                    // The first defined value starts the line; none is drawn from the empty point.
+                    if (lastPoint != Point.Empty)
                     {
                         // A segment with both ends clamped to the same edge is not drawn, so
                         // off-range stretches leave no line along the border.
