@@ -20,6 +20,9 @@ namespace SYROBEX.Shapes.Calculus
 
         private EditBox upperLimit;
         private EditBox lowerLimit;
+        // The limits' smaller font, made again only when the integral's own font changes.
+        [NonSerialized]
+        private Font extentFont;
 
         /// <summary>
         /// Both limit boxes are fixed parts of the integral, so they cannot be deleted, and they
@@ -49,7 +52,9 @@ namespace SYROBEX.Shapes.Calculus
         /// </summary>
         protected Font GetExtentFont()
         {
-            return  Font.Size > 10 ? new Font(Font.FontFamily, Font.Size - 5) : Font;
+            if (Font.Size > 10 && (extentFont == null || extentFont.Size != Font.Size - 5 || extentFont.Name != Font.Name))
+                extentFont = new Font(Font.FontFamily, Font.Size - 5);
+            return  Font.Size > 10 ? extentFont : Font;
         }
 
         #region IFunctionCollection Members

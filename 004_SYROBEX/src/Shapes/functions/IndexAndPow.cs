@@ -40,6 +40,10 @@ namespace SYROBEX.Shapes.functions
 
         private EditBox extendValue;
 
+        // The smaller font of both boxes, made again only when the shape's own font changes.
+        [NonSerialized]
+        private Font extentFont;
+
         protected override Size  CalcItSize()
         {
             BaseShape.ShapeBase l = Left;
@@ -73,7 +77,11 @@ namespace SYROBEX.Shapes.functions
         protected Font GetExtentFont()
         {
             if (Font.Size > 10)
-                return new Font(Font.FontFamily, Font.Size-5.0F);
+            {
+                if (extentFont == null || extentFont.Size != Font.Size - 5.0F || extentFont.Name != Font.Name)
+                    extentFont = new Font(Font.FontFamily, Font.Size-5.0F);
+                return extentFont;
+            }
             else
                 return this.Font;
         }
@@ -81,7 +89,11 @@ namespace SYROBEX.Shapes.functions
         protected Font GetIndexFont()
         {
             if (Font.Size > 10)
-                return new Font(Font.FontFamily, Font.Size-5.0F);
+            {
+                if (extentFont == null || extentFont.Size != Font.Size - 5.0F || extentFont.Name != Font.Name)
+                    extentFont = new Font(Font.FontFamily, Font.Size-5.0F);
+                return extentFont;
+            }
             else
                 return this.Font;
         }

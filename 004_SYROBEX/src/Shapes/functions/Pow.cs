@@ -18,6 +18,9 @@ namespace SYROBEX.Shapes.functions
     {
         private EditBox mainValue;
         private EditBox extendValue;
+        // The exponent's smaller font, made again only when the shape's own font changes.
+        [NonSerialized]
+        private Font extentFont;
 
         public Pow()
         {
@@ -44,7 +47,9 @@ namespace SYROBEX.Shapes.functions
         {
             if (Font.Size > 10)
             {
-                return new Font(Font.FontFamily, Font.Size - 5);
+                if (extentFont == null || extentFont.Size != Font.Size - 5 || extentFont.Name != Font.Name)
+                    extentFont = new Font(Font.FontFamily, Font.Size - 5);
+                return extentFont;
             }
             else
             {

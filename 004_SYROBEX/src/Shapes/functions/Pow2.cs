@@ -11,6 +11,9 @@ namespace SYROBEX.Shapes.functions
     class Pow2 : ShapeBase
     {
         private EditBox extendValue;
+        // The exponent's smaller font, made again only when the shape's own font changes.
+        [NonSerialized]
+        private Font extentFont;
 
         public Pow2()
         {
@@ -36,7 +39,11 @@ namespace SYROBEX.Shapes.functions
         protected Font GetExtentFont()
         {
             if (Font.Size > 10)
-                return new Font(Font.FontFamily, Font.Size - 5);
+            {
+                if (extentFont == null || extentFont.Size != Font.Size - 5 || extentFont.Name != Font.Name)
+                    extentFont = new Font(Font.FontFamily, Font.Size - 5);
+                return extentFont;
+            }
             else return Font;
         }
 
