@@ -60,23 +60,22 @@ namespace Chedit
                     this.point = value;
                     chart.Update();
                 }
-                this.point = value;
             }
         }
 
-        internal void Draw(Graphics g, Rectangle rect, double dx, double dy, double LeftX, double DownY)
+        internal void Draw(Graphics g, Rectangle rect, double dx, double dy, double leftX, double downY)
         {
             if (!visible)return;
             // This is a 12×12 box centred on the point, using the same mapping as Chart.Draw. For
-            // example, X = 2, LeftX = 0, dx = 50 and rect.Left = 10 give a centre of 110 and a box
+            // example, X = 2, leftX = 0, dx = 50 and rect.Left = 10 give a centre of 110 and a box
             // left edge of 104.
-            Rectangle shape = new Rectangle(Convert.ToInt32((point.X + LeftX) * dx + rect.Left - 6), Convert.ToInt32(rect.Bottom - ((this.point.Y + DownY) * dy) - 6), 12, 12);
+            Rectangle shape = new Rectangle(Convert.ToInt32((point.X + leftX) * dx + rect.Left - 6), Convert.ToInt32(rect.Bottom - ((this.point.Y + downY) * dy) - 6), 12, 12);
             // CpointOptions is assigned in Chart.Draw before the points are drawn, which is the
             // only caller.
             switch (chart.CpointOptions.Style)
             {
                 case CPointStyle.Circle:
-                    Rectangle shape1 = new Rectangle(Convert.ToInt32((point.X + LeftX) * dx + rect.Left - 3), Convert.ToInt32(rect.Bottom - ((point.Y + DownY) * dy) - 3), 6, 6);
+                    Rectangle shape1 = new Rectangle(Convert.ToInt32((point.X + leftX) * dx + rect.Left - 3), Convert.ToInt32(rect.Bottom - ((point.Y + downY) * dy) - 3), 6, 6);
                     g.FillEllipse(Brushes.Olive, shape);
                     g.DrawEllipse(Pens.LightGray, shape);
                     g.FillEllipse(Brushes.Orange, shape1);
@@ -90,9 +89,9 @@ namespace Chedit
                         g.DrawIconUnstretched(chart.CpointOptions.PointIcon, shape);
                     break;
                 case CPointStyle.light:
-                    Rectangle shape2 = new Rectangle(Convert.ToInt32((point.X + LeftX) * dx + rect.Left - 3), Convert.ToInt32(rect.Bottom - ((point.Y + DownY) * dy) - 3), 6, 6);
-                    if(chart.LineColor != null)
-                        g.DrawEllipse(chart.LineColor, shape2);
+                    Rectangle shape2 = new Rectangle(Convert.ToInt32((point.X + leftX) * dx + rect.Left - 3), Convert.ToInt32(rect.Bottom - ((point.Y + downY) * dy) - 3), 6, 6);
+                    if(chart.LinePen != null)
+                        g.DrawEllipse(chart.LinePen, shape2);
                     else
                         g.DrawEllipse(Pens.Red, shape2);
                     g.FillEllipse(Brushes.White, shape2);
@@ -102,10 +101,10 @@ namespace Chedit
 
         internal bool Contains(PointF realPoint, float dx, float dy)
         {            
-            int coef = 9;
+            int hitSize = 9;
             // The hit box is 9 pixels on a side, converted to real units and centred on the point.
             // For example, dx = 30 gives a width of 0.3, or ±0.15 around X.
-            RectangleF shape = new RectangleF(point.X - (float)coef / (dx * 2), point.Y - (float)coef / (dy * 2), coef / dx, coef / dy);
+            RectangleF shape = new RectangleF(point.X - hitSize / (dx * 2), point.Y - hitSize / (dy * 2), hitSize / dx, hitSize / dy);
             return shape.Contains(realPoint);
         }
 

@@ -120,42 +120,42 @@ namespace Chedit
             double delta = parent.GetXmax() - parent.Xmin;
             double step = delta / changeAmountX;
             double currentPointX = parent.Xmin;
-            double currentPointValue = yxmin;
-            bool prevState = true;
+            double previousValue = yxmin;
+            bool wasRising = true;
             
             PointF maxy = new PointF((float)xmax, (float)yxmax);
             PointF miny = new PointF((float)xmin, (float)yxmin);
             for (int i = 0; i <= changeAmountX; i++)
             {
-                double curpoint = F(currentPointX);
-                if (curpoint > maxy.Y)
-                    maxy = new PointF((float)currentPointX, (float)curpoint);
-                if (curpoint < miny.Y)
-                    miny = new PointF((float)currentPointX, (float)curpoint);
+                double currentValue = F(currentPointX);
+                if (currentValue > maxy.Y)
+                    maxy = new PointF((float)currentPointX, (float)currentValue);
+                if (currentValue < miny.Y)
+                    miny = new PointF((float)currentPointX, (float)currentValue);
                 
                 
                 // Если значение выросло
-                if (curpoint > currentPointValue)
+                if (currentValue > previousValue)
                 {
-                    if (!prevState)
+                    if (!wasRising)
                     {
                         // The first sample is at Xmin, which was already added above.
                         if (i > 0)
-                            coordinates.Add(new PointF((float)currentPointX, (float)curpoint));
+                            coordinates.Add(new PointF((float)currentPointX, (float)currentValue));
                     }
-                    prevState = true;
+                    wasRising = true;
                 }
-                if (curpoint < currentPointValue)
+                if (currentValue < previousValue)
                 {
-                    if (prevState)
+                    if (wasRising)
                     {
                         if (i > 0)
-                            coordinates.Add(new PointF((float)currentPointX, (float)curpoint));
+                            coordinates.Add(new PointF((float)currentPointX, (float)currentValue));
                     }
-                    prevState = false;
+                    wasRising = false;
                 }
                 
-                currentPointValue = curpoint;
+                previousValue = currentValue;
                 currentPointX += step;
             }
 
@@ -184,9 +184,9 @@ namespace Chedit
             // This builds a new attribute collection on every call. Loops should use the overload
             // that reuses one.
             MathAttributeCollection attributes = new MathAttributeCollection();
-            ScalarAttrInt vara = new ScalarAttrInt("x");
-            attributes.Add(vara);
-            return F(x, attributes, vara);
+            ScalarAttrInt variable = new ScalarAttrInt("x");
+            attributes.Add(variable);
+            return F(x, attributes, variable);
         }
         /// <summary>
         /// Вычисляет выражение с независимой переменной "x".
@@ -195,25 +195,24 @@ namespace Chedit
         /// </summary>
         /// <param name="x">Независимая переменная "x".</param>
         /// <param name="attr">Дополнительные атрибуты (To Avoid Initialize).</param>
-        /// <param name="vara">Переменная "x".</param>
+        /// <param name="variable">Переменная "x".</param>
         /// <returns>Результат вычислений.</returns>
-        public double F(double x, MathAttributeCollection attr, ScalarAttrInt vara)
+        public double F(double x, MathAttributeCollection attr, ScalarAttrInt variable)
         {
-            // vara must be the instance held in attr, or the expression will not see this x. A
+            // variable must be the instance held in attr, or the expression will not see this x. A
             // result that is not a ScalarConstInt is reported as NaN, which callers treat as
             // undefined.
-            vara.Value = new ScalarConstInt(x);
-            IExpression retValue = expression.Execute(attr);
-            ScalarConstInt retInt = retValue as ScalarConstInt;
-            if (retInt == null)
+            variable.Value = new ScalarConstInt(x);
+            ScalarConstInt result = expression.Execute(attr) as ScalarConstInt;
+            if (result == null)
                 return double.NaN;
-            return retInt.ToDouble();
+            return result.ToDouble();
         }
 
         internal void Draw(Graphics g, Chedit parent)
         {
             Pen line = parent.Line.GetPen(3);
-            // Storing the parent lets Update repaint it and LineColor resolve its pen. Point
+            // Storing the parent lets Update repaint it and LinePen resolve its pen. Point
             // options are taken from the parent only on the first Draw.
             chedit = parent;
             if (cpointOptions == null)
@@ -225,35 +224,35 @@ namespace Chedit
 
             // A negative minimum is shifted to zero before scaling. For example, Ymin = -5 and dy
             // = 10 map y = -5 to (-5 + 5) * 10 = 0, which is rect.Bottom.
-            double DownY = 0;
+            double downY = 0;
             if (parent.Ymin < 0)
             {
-                DownY = Math.Abs(parent.Ymin);
+                downY = Math.Abs(parent.Ymin);
             }
-            double LeftX = 0;
+            double leftX = 0;
 
             if (parent.Xmin < 0)
             {
-                LeftX = Math.Abs(parent.Xmin);
+                leftX = Math.Abs(parent.Xmin);
             }
 
             if (expression != null)
             {                
 
                 MathAttributeCollection attributes = new MathAttributeCollection();
-                ScalarAttrInt vara = new ScalarAttrInt("x");
-                attributes.Add(vara);
+                ScalarAttrInt variable = new ScalarAttrInt("x");
+                attributes.Add(variable);
 
                 // The curve is sampled once every 5 pixels. Width 500 gives 100 samples. A width
                 // under 5 gives no samples, so no curve is drawn.
-                int pp = parent.Width / 5;
-                double chins = delta / pp;
+                int sampleCount = parent.Width / 5;
+                double step = delta / sampleCount;
                 double currentPointX = parent.Xmin;
                 Point lastPoint = Point.Empty;
 
-                for (int i = 0; i < pp; i++)
+                for (int i = 0; i < sampleCount; i++)
                 {
-                    double currentPointValue = F(currentPointX, attributes, vara);
+                    double currentPointValue = F(currentPointX, attributes, variable);
 
                     // Undefined or out-of-int-range values are skipped before conversion.
                     // lastPoint is left unchanged, so the next segment bridges the gap.
@@ -262,15 +261,15 @@ namespace Chedit
                         currentPointValue > int.MaxValue ||
                         currentPointValue < int.MinValue)
                     {
-                        currentPointX += chins;
+                        currentPointX += step;
                         continue;
                     }
 
                     // The scaled value is kept just outside the area, so it converts without
                     // overflow and is clamped below.
-                    double scaledY = Math.Max(-1, Math.Min(rect.Height + 1, (currentPointValue + DownY) * dy));
+                    double scaledY = Math.Max(-1, Math.Min(rect.Height + 1, (currentPointValue + downY) * dy));
                     int y = rect.Bottom - Convert.ToInt32(scaledY);
-                    int x = Convert.ToInt32(dx * (currentPointX + LeftX) + rect.Left);
+                    int x = Convert.ToInt32(dx * (currentPointX + leftX) + rect.Left);
                     Point currentPoint = new Point(x, y);
 
                     // Off-screen values are clamped to the top or bottom edge of the drawing area.
@@ -290,14 +289,14 @@ namespace Chedit
                     }
 
                     lastPoint = currentPoint;
-                    currentPointX += chins;
+                    currentPointX += step;
                 }
             }
             // Points are drawn after the curve so that they appear on top of it.
             if (points.Count > 0)
             {
                 foreach (CPoint point in points)
-                    point.Draw(g, rect, dx, dy, LeftX, DownY);
+                    point.Draw(g, rect, dx, dy, leftX, downY);
 
             }
         }
@@ -342,15 +341,12 @@ namespace Chedit
         /// <returns>True, если точка попадает в коридор допустимых значений.</returns>
         public bool Contains(PointF point, double corridor)
         {
-            double roundedY = F(point.X);
-            if (double.IsNaN(roundedY) || double.IsInfinity(roundedY))
+            double y = F(point.X);
+            if (double.IsNaN(y) || double.IsInfinity(y))
                 return false;
 
             // Only the vertical distance is compared, in real units.
-            double temporary = Math.Abs(roundedY - point.Y);
-            if (temporary <= corridor)
-                return true;
-            return false;
+            return Math.Abs(y - point.Y) <= corridor;
         }
 
         /// <summary>
@@ -439,7 +435,7 @@ namespace Chedit
         /// </summary>
         public CpointOptions CpointOptions { get { return cpointOptions; } }
 
-        internal Pen LineColor
+        internal Pen LinePen
         {
             get
             {

@@ -9,8 +9,8 @@ namespace Chedit
     {
         /// <summary>
         /// The inverse of the mapping Chart.Draw and CPoint.Draw use: x on screen is
-        /// rect.Left + (x + LeftX) * dx and y is rect.Bottom - (y + DownY) * dy, where a negative
-        /// minimum is shifted to zero (LeftX = -xMin, DownY = -yMin) and any other gives no shift.
+        /// rect.Left + (x + leftX) * dx and y is rect.Bottom - (y + downY) * dy, where a negative
+        /// minimum is shifted to zero (leftX = -xMin, downY = -yMin) and any other gives no shift.
         /// </summary>
         public static PointF ScreenToReal(Point p, Rectangle rect, double dx, double dy, double xMin, double yMin)
         {
