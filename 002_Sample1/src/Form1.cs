@@ -30,8 +30,7 @@ namespace Sample1
 
         private void button2_Click(object sender, EventArgs e)
         {
-            IExpression expr = chedit1.Chart.Expression;
-            mathControl1.Expression = expr;
+            mathControl1.Expression = chedit1.Chart.Expression;
         }
        
     }
