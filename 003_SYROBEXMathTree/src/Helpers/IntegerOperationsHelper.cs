@@ -5,7 +5,7 @@ namespace SYROBEX.MathTree.Helpers
 {
     /// <summary>
     /// Arithmetic on non-negative integers stored as ulong arrays, least significant block first,
-    /// each block holding lenOsn decimal digits below BaseValue.
+    /// each block holding BaseLength decimal digits below BaseValue.
     /// </summary>
     class IntegerOperationsHelper
     {
@@ -17,7 +17,7 @@ namespace SYROBEX.MathTree.Helpers
         /// <summary>
         /// Количество цифр с базе
         /// </summary>
-        public static int lenOsn=8;
+        public static int BaseLength=8;
 
         #region Вспомогательная работа с очередями цифр
 
@@ -41,34 +41,34 @@ namespace SYROBEX.MathTree.Helpers
         /// <summary>
         /// Округляет очередь цифр числа до грандицы в заданной позиции точки
         /// </summary>
-        /// <param name="digist">Очередь цифр числа</param>
-        /// <param name="inDotposition">Позиция точки</param>
-        /// <param name="outDotpostion">Позиция точки после округления</param>
+        /// <param name="digits">Очередь цифр числа</param>
+        /// <param name="inDotPosition">Позиция точки</param>
+        /// <param name="outDotPosition">Позиция точки после округления</param>
         /// <returns></returns>
-        public static ulong[] Round(ulong[] digist, int inDotposition, out int outDotpostion)
+        public static ulong[] Round(ulong[] digits, int inDotPosition, out int outDotPosition)
         {
             int inDotRestLen = 2;
-            // Number of whole blocks covered by the dot position, e.g. inDotposition 27 with
-            // lenOsn 8 gives 3.
-            int trimEndCount = System.Convert.ToInt32(Math.Truncate(((double)inDotposition) / lenOsn));
+            // Number of whole blocks covered by the dot position, e.g. inDotPosition 27 with
+            // BaseLength 8 gives 3.
+            int trimEndCount = System.Convert.ToInt32(Math.Truncate(((double)inDotPosition) / BaseLength));
             // Nothing is dropped when at most two blocks lie behind the dot, or when the dot lies
             // beyond the stored digits.
-            if (trimEndCount <= inDotRestLen || digist.Length * lenOsn < inDotposition)
+            if (trimEndCount <= inDotRestLen || digits.Length * BaseLength < inDotPosition)
             {
-                outDotpostion = inDotposition;
-                return digist;
+                outDotPosition = inDotPosition;
+                return digits;
             }
 
             // Keeps inDotRestLen blocks behind the dot and drops the rest, e.g. 3 blocks behind
             // the dot drop 1.
             int offSet = trimEndCount - inDotRestLen;
             
-            ulong[] newSumm = new ulong[digist.Length-offSet];
+            ulong[] rounded = new ulong[digits.Length-offSet];
 
-            ulong bitOverLoad = 0;
-            for (int i = 0; i < newSumm.Length; i++)
+            ulong carry = 0;
+            for (int i = 0; i < rounded.Length; i++)
             {
-                ulong currDigit = digist[i+offSet];
+                ulong currDigit = digits[i+offSet];
                 ulong finalDigit=currDigit;
                 if (i == 0)
                 {
@@ -83,27 +83,27 @@ namespace SYROBEX.MathTree.Helpers
                 {
                     // Higher blocks only absorb the carry from the block below; the carry is
                     // cleared once it is used.
-                    finalDigit = currDigit + bitOverLoad;
-                    bitOverLoad = 0;
+                    finalDigit = currDigit + carry;
+                    carry = 0;
                 }
 
                 if (finalDigit >= IntegerOperationsHelper.BaseValue)
                 {
                     // On reaching BaseValue the block becomes zero, and 1 is passed up as the carry.
-                    bitOverLoad = 1;
+                    carry = 1;
                     finalDigit = 0;
                 }
-                newSumm[i] = finalDigit;
+                rounded[i] = finalDigit;
             }
             // A carry out of the top block becomes a new top block.
-            if (bitOverLoad > 0)
+            if (carry > 0)
             {
-                Array.Resize(ref newSumm, newSumm.Length + 1);
-                newSumm[newSumm.Length - 1] = bitOverLoad;
+                Array.Resize(ref rounded, rounded.Length + 1);
+                rounded[rounded.Length - 1] = carry;
             }
             // The dot moves left by the dropped digits, e.g. 27 - 1*8 = 19.
-            outDotpostion=inDotposition-offSet*lenOsn;
-            return newSumm;
+            outDotPosition=inDotPosition-offSet*BaseLength;
+            return rounded;
         }
 
 
@@ -116,43 +116,43 @@ namespace SYROBEX.MathTree.Helpers
         /// <returns></returns>
         public static ulong[] ReSepparateDigits(ulong[] a, uint size)
         {
-            // The input is already in lenOsn blocks, so the same array is returned rather than a
-            // copy.
-            if (size == IntegerOperationsHelper.lenOsn)
+            // The input is already in BaseLength blocks, so the same array is returned rather than
+            // a copy.
+            if (size == IntegerOperationsHelper.BaseLength)
             {
                 return a;
             }
             string s = string.Empty;
 
             // The top block is written without padding so the string has no leading zeros; lower
-            // blocks are padded to lenOsn digits.
+            // blocks are padded to BaseLength digits.
             s += System.Convert.ToString(a[a.Length - 1]);
 
             for (int i = a.Length - 2; i >= 0; i--)
             {
-                String sss = System.Convert.ToString(a[i]);
-                for (int offSet = 0; offSet < IntegerOperationsHelper.lenOsn - sss.Length; offSet++)
+                String block = System.Convert.ToString(a[i]);
+                for (int offSet = 0; offSet < IntegerOperationsHelper.BaseLength - block.Length; offSet++)
                 {
                     s += '0';
                 }
-                s += sss;
+                s += block;
             }
 
             List<ulong> retVal = new List<ulong>();
 
-            string sk = string.Empty;
+            string group = string.Empty;
 
             // Cuts the string from the right into groups of size digits; the leftmost group may be
             // shorter.
             for (int i = s.Length - 1; i >= 0; i--)
             {
-                sk = s[i] + sk;
+                group = s[i] + group;
 
-                if (sk.Length == size || i == 0)
+                if (group.Length == size || i == 0)
                 {
-                    ulong digit = System.Convert.ToUInt64(sk);
+                    ulong digit = System.Convert.ToUInt64(group);
                     retVal.Add(digit);
-                    sk = string.Empty;
+                    group = string.Empty;
                 }
             }
             // Groups were collected least significant first, the order of the input.
@@ -175,13 +175,13 @@ namespace SYROBEX.MathTree.Helpers
         {
             // The carry is at most 1, because two blocks below 10^8 plus a carry add to less than
             // 2*10^8.
-            ulong bitOverLoad = 0;
+            ulong carry = 0;
 
-            int lenSumm = Math.Max(a.Length, b.Length);
+            int length = Math.Max(a.Length, b.Length);
 
-            List<ulong> newSumm = new List<ulong>();
+            List<ulong> sum = new List<ulong>();
 
-            for (int i = 0; i < lenSumm; i++)
+            for (int i = 0; i < length; i++)
             {
         
                 ulong d1 = 0;
@@ -196,23 +196,23 @@ namespace SYROBEX.MathTree.Helpers
                     d2 = b[i];
                 }
 
-                ulong dg = d1 + d2 + bitOverLoad;
+                ulong dg = d1 + d2 + carry;
 
-                bitOverLoad = dg / IntegerOperationsHelper.BaseValue;
+                carry = dg / IntegerOperationsHelper.BaseValue;
 
                 dg = dg % IntegerOperationsHelper.BaseValue;
 
-                newSumm.Add(dg);
+                sum.Add(dg);
 
             }
 
             // A final carry adds one more block, e.g. [99999999] + [1] gives [0, 1].
-            if (bitOverLoad > 0)
+            if (carry > 0)
             {
-                newSumm.Add(bitOverLoad);
+                sum.Add(carry);
             }
 
-            return newSumm.ToArray();
+            return sum.ToArray();
         }
 
         /// <summary>
@@ -278,15 +278,15 @@ namespace SYROBEX.MathTree.Helpers
         public static ulong[] DiffDigits(ulong[] a, ulong[] b)
         {
             // Signed so a negative intermediate shows that a borrow is needed.
-            long bitOverLoad = 0;
+            long borrow = 0;
 
-            int lenSumm = Math.Max(a.Length, b.Length);
+            int length = Math.Max(a.Length, b.Length);
 
-            List<ulong> newSumm = new List<ulong>();
+            List<ulong> difference = new List<ulong>();
 
             // Expects a >= b; a borrow left after the last block is dropped. High zero blocks are
             // kept in the result.
-            for (int i = 0; i < lenSumm; i++)
+            for (int i = 0; i < length; i++)
             {
 
                 long d1 = 0;
@@ -301,19 +301,19 @@ namespace SYROBEX.MathTree.Helpers
                     d2 = System.Convert.ToInt64(b[i]);
                 }
 
-                long dg = d1 - d2 - bitOverLoad;
+                long dg = d1 - d2 - borrow;
                 if (dg < 0)
                 {
                     dg += System.Convert.ToInt64(IntegerOperationsHelper.BaseValue);
-                    bitOverLoad = 1;
+                    borrow = 1;
                 }
                 else
                 {
-                    bitOverLoad = 0;
+                    borrow = 0;
                 }
-                newSumm.Add(System.Convert.ToUInt64(dg));
+                difference.Add(System.Convert.ToUInt64(dg));
             }
-            return newSumm.ToArray();
+            return difference.ToArray();
         }
 
 
@@ -332,8 +332,8 @@ namespace SYROBEX.MathTree.Helpers
         {
             // Schoolbook multiplication; every partial product a[i]*b[j] goes into block i+j, and
             // its carry moves upward.
-            ulong res=0;
-            int step=0;
+            ulong product=0;
+            int position=0;
 
             List<ulong> resultDigits=new List<ulong>();
             
@@ -343,14 +343,14 @@ namespace SYROBEX.MathTree.Helpers
             {
                 for (int j = 0; j < b.Length; j++)
                 {
-                    step = i + j;
+                    position = i + j;
                     // Two blocks below 10^8 multiply to below 10^16, so the product and the added
                     // block fit in a ulong.
-                    res = a[i] * b[j];
-                    if (res == 0)
+                    product = a[i] * b[j];
+                    if (product == 0)
                     {
-                        // A zero product appends a zero block instead of writing at step, so the
-                        // list can grow past the true length; TrimEnd0 removes the extra high
+                        // A zero product appends a zero block instead of writing at position, so
+                        // the list can grow past the true length; TrimEnd0 removes the extra high
                         // zeros.
                         resultDigits.Add(0);
                         continue;
@@ -358,21 +358,21 @@ namespace SYROBEX.MathTree.Helpers
 
                     do
                     {
-                        if (step < resultDigits.Count)
+                        if (position < resultDigits.Count)
                         {
-                            res += resultDigits[step];
+                            product += resultDigits[position];
                         }
-                        ulong curDigit = res % IntegerOperationsHelper.BaseValue;
-                        // Fills any gap up to step before the indexed write.
-                        while (resultDigits.Count <= step)
+                        ulong curDigit = product % IntegerOperationsHelper.BaseValue;
+                        // Fills any gap up to position before the indexed write.
+                        while (resultDigits.Count <= position)
                         {
                             resultDigits.Add(curDigit);
                         }
-                        resultDigits[step] = curDigit;
-                        res = res / BaseValue;
-                        step++;
+                        resultDigits[position] = curDigit;
+                        product = product / BaseValue;
+                        position++;
                     }
-                    while (res>0);
+                    while (product>0);
 
                 }
             }
@@ -415,12 +415,12 @@ namespace SYROBEX.MathTree.Helpers
 
             for (int i = a.Length-2; i >=0; i--)
             {
-                String size = System.Convert.ToString(a[i]);
-                for (int offSet = 0; offSet < IntegerOperationsHelper.lenOsn - size.Length; offSet++)
+                String block = System.Convert.ToString(a[i]);
+                for (int offSet = 0; offSet < IntegerOperationsHelper.BaseLength - block.Length; offSet++)
                 {
                     mStr += '0';
                 }
-                mStr += size;
+                mStr += block;
             }
 
             for (int i = 0; i < X; i++)
@@ -430,17 +430,17 @@ namespace SYROBEX.MathTree.Helpers
 
             //Получим количество блоков
 
-            int blocksCount = mStr.Length / IntegerOperationsHelper.lenOsn;
-            if (mStr.Length % IntegerOperationsHelper.lenOsn != 0)
+            int blocksCount = mStr.Length / IntegerOperationsHelper.BaseLength;
+            if (mStr.Length % IntegerOperationsHelper.BaseLength != 0)
             {
                 blocksCount++;
             }
 
             ulong[] retVal = new ulong[blocksCount];
 
-            // Cuts the digit string from the right into lenOsn pieces; the last, leftmost piece
+            // Cuts the digit string from the right into BaseLength pieces; the last, leftmost piece
             // may be shorter, which is why startIndex is clamped to 0.
-            int startIndex = mStr.Length - IntegerOperationsHelper.lenOsn;
+            int startIndex = mStr.Length - IntegerOperationsHelper.BaseLength;
             int finalIndex = mStr.Length;
 
 
@@ -457,7 +457,7 @@ namespace SYROBEX.MathTree.Helpers
                 }
                 retVal[i] = System.Convert.ToUInt64(curr);
                 finalIndex = startIndex;
-                startIndex = finalIndex - IntegerOperationsHelper.lenOsn;
+                startIndex = finalIndex - IntegerOperationsHelper.BaseLength;
             } 
             return retVal;
         }
@@ -487,10 +487,8 @@ namespace SYROBEX.MathTree.Helpers
             }
             for (int i = a.Length - 1; i >= 0; i--)
             {
-                ulong x1 = 0;
-                ulong x2 = 0;
-                x1 = a[i];
-                x2 = b[i];
+                ulong x1 = a[i];
+                ulong x2 = b[i];
 
                 if (x1 < x2)
                 {
@@ -513,20 +511,20 @@ namespace SYROBEX.MathTree.Helpers
         /// <returns></returns>
         public static ulong[] DivDigits(ulong[] a, ulong[] b, out ulong[] rest)
         {
-            // The running remainder d starts as the top b.Length-1 blocks of a, so a must have at
+            // The running remainder starts as the top b.Length-1 blocks of a, so a must have at
             // least as many blocks as b.
-            ulong[] d = new ulong[b.Length - 1];
+            ulong[] remainder = new ulong[b.Length - 1];
             for (int pos = 0; pos < (b.Length - 1); pos++)
             {
-                d[pos] = a[a.Length - b.Length + 1 + pos];
+                remainder[pos] = a[a.Length - b.Length + 1 + pos];
             }
 
-            ulong j = 0;
-            ulong i = 0;
-            ulong g = 0;
-            ulong dg = 0;
+            ulong low = 0;
+            ulong high = 0;
+            ulong middle = 0;
+            ulong quotientDigit = 0;
 
-            ulong[] T = null;
+            ulong[] product = null;
             
             List<ulong> resultDigits = new List<ulong>();
 
@@ -535,51 +533,51 @@ namespace SYROBEX.MathTree.Helpers
             for (int k = a.Length - b.Length + 1; k > 0; k--)
             {
                 //стек цифр делимого
-                List<ulong> dl = new List<ulong>();
-                dl.Add(a[k - 1]);
-                for (int q = 1; q < (d.Length + 1); q++)
+                List<ulong> dividendDigits = new List<ulong>();
+                dividendDigits.Add(a[k - 1]);
+                for (int q = 1; q < (remainder.Length + 1); q++)
                 {
-                    dl.Add(d[q - 1]);
+                    dividendDigits.Add(remainder[q - 1]);
                 }
-                d = dl.ToArray();
+                remainder = dividendDigits.ToArray();
 
                 //отбрасывание незначащих нулей в стеке цифр делимого
-                d = IntegerOperationsHelper.TrimEnd0(d);
+                remainder = IntegerOperationsHelper.TrimEnd0(remainder);
                
                 //перемножения с цифрами делимого для определения наименьшой цифры
                 //наибольшая цифра позиции
 
-                i = IntegerOperationsHelper.BaseValue - 1;
+                high = IntegerOperationsHelper.BaseValue - 1;
                 //начало цифры уменьшаемого
-                j = 0;
-                // Binary search over 0..BaseValue-1 for the largest g with b*g <= d; if g becomes
-                // 0 while i is 0, i - 1 wraps around in ulong.
-                while (i >= j)
+                low = 0;
+                // Binary search over 0..BaseValue-1 for the largest middle with b*middle <= remainder;
+                // if middle becomes 0 while high is 0, high - 1 wraps around in ulong.
+                while (high >= low)
                 {
-                    g = (i + j) / 2;
-                    T = MultDigits(b, new ulong[1] { g });
-                    switch (Compare(d, T))
+                    middle = (high + low) / 2;
+                    product = MultDigits(b, new ulong[1] { middle });
+                    switch (Compare(remainder, product))
                     {
                         case -1:
-                            i = g - 1;
+                            high = middle - 1;
                             break;
                         default:
-                            j = g + 1;
-                            dg = g;
+                            low = middle + 1;
+                            quotientDigit = middle;
                             break;
                     }
                 }
 
-                T = MultDigits(b, new ulong[1] { dg });
-                d = DiffDigits(d, T);
+                product = MultDigits(b, new ulong[1] { quotientDigit });
+                remainder = DiffDigits(remainder, product);
                 // A leading zero quotient block from the first step is skipped so the quotient has
                 // no high zero.
-                if (k != a.Length - b.Length + 1 || dg != 0)
+                if (k != a.Length - b.Length + 1 || quotientDigit != 0)
                 {
-                    resultDigits.Add(dg);
+                    resultDigits.Add(quotientDigit);
                 }
             }
-            rest = d;
+            rest = remainder;
             resultDigits.Reverse();
             return resultDigits.ToArray();
         }
@@ -607,7 +605,7 @@ namespace SYROBEX.MathTree.Helpers
                 }
                 else
                 {
-                    count += IntegerOperationsHelper.lenOsn;
+                    count += IntegerOperationsHelper.BaseLength;
                 }
             }
             return count;
