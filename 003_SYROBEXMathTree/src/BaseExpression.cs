@@ -162,9 +162,7 @@ namespace SYROBEX.MathTree
 				}
 				else if (item is BaseExpression)
 				{
-					BaseExpression _item = item as BaseExpression;
-					_item = _item.Change(a, b);
-					newCollect.Add(_item);
+					newCollect.Add((item as BaseExpression).Change(a, b));
 				}
 				else
 				{
@@ -181,10 +179,9 @@ namespace SYROBEX.MathTree
 		/// <returns>BaseExpression</returns>
 		public static IExpression Parse(string expressionStr)
 		{
-			FunctionDictionary funcCollec = new FunctionDictionary();
 			return Parse(expressionStr,
 				new Dictionary<Guid, IExpression>(),
-				funcCollec,
+				new FunctionDictionary(),
 				new MathAttributeCollection());
 		}
 
@@ -192,28 +189,28 @@ namespace SYROBEX.MathTree
 		/// Decides where an implicit multiplication sign is added, for example "2[" becomes "2*["
 		/// and ")x" becomes ")*x".
 		/// </summary>
-		private static bool ifNeedPasteMult(char prevSim, char curSim)
+		private static bool ifNeedPasteMult(char prevChar, char curChar)
 		{
-			if (Char.IsDigit(prevSim))
+			if (Char.IsDigit(prevChar))
 			{
-				if (curSim == '{' || curSim == '[')
+				if (curChar == '{' || curChar == '[')
 					return true;
 			}
-			if(Char.IsLetter(prevSim) || prevSim == ')'||
-				prevSim == '}' || prevSim == ']')
+			if(Char.IsLetter(prevChar) || prevChar == ')'||
+				prevChar == '}' || prevChar == ']')
 			{
-				if(curSim == '{' || curSim == '[')
+				if(curChar == '{' || curChar == '[')
 					return true;
 			}
-			if(prevSim == ')' || prevSim == '}')
+			if(prevChar == ')' || prevChar == '}')
 			{
-				if (curSim == '{' || curSim == '(' || 
-					Char.IsLetter(curSim) || Char.IsDigit(curSim))
+				if (curChar == '{' || curChar == '(' || 
+					Char.IsLetter(curChar) || Char.IsDigit(curChar))
 					return true;
 			}
-			if (Char.IsDigit(curSim))
+			if (Char.IsDigit(curChar))
 			{
-				if (prevSim == ')' || prevSim == '}' || prevSim == ']')
+				if (prevChar == ')' || prevChar == '}' || prevChar == ']')
 					return true;
 			}
 			return false;
@@ -221,63 +218,63 @@ namespace SYROBEX.MathTree
 
 		public static IExpression Parse(
 			string expressionStr,
-			Dictionary<Guid, IExpression> ExpressionLib,
+			Dictionary<Guid, IExpression> expressionLib,
 			FunctionDictionary funcCollect,
-			MathAttributeCollection gloalAttributeChache)
+			MathAttributeCollection globalAttributeCache)
 		{
 			if (string.IsNullOrEmpty(expressionStr))
 				return null;
 			
-			char prevSim = '\0';
+			char prevChar = '\0';
 			bool inBrackets = false;
 			// Inserting "*" lengthens the string; the loop then reads the inserted character as
-			// curSim on the next pass, so prevSim becomes '*' and no second insertion occurs.
+			// curChar on the next pass, so prevChar becomes '*' and no second insertion occurs.
 			for (int i = 0; i < expressionStr.Length; i++)
 			{
-				char curSim = expressionStr[i];
+				char curChar = expressionStr[i];
 				
 				// Inside braces no multiplication is inserted. The flag turns on after the
 				// character that follows '{', so '{' itself is not covered.
-				if (curSim == '}')
+				if (curChar == '}')
 					inBrackets = false; 
-				if (prevSim == '{')
+				if (prevChar == '{')
 					inBrackets = true;
 
-				if (!inBrackets && i != 0 && ifNeedPasteMult(prevSim, curSim))
+				if (!inBrackets && i != 0 && ifNeedPasteMult(prevChar, curChar))
 				{
 					expressionStr = expressionStr.Insert(i, "*");
 				}
 
-				prevSim = curSim;
+				prevChar = curChar;
 			}
 
 			IExpression expression = null;
 			// The parser reads from a stream, so the text is written to memory first. The writer
 			// must be flushed before the Scanner reads it.
-			using (MemoryStream len = new MemoryStream())
+			using (MemoryStream stream = new MemoryStream())
 			{
-				using (TextWriter writer = new StreamWriter(len))
+				using (TextWriter writer = new StreamWriter(stream))
 				{
 					writer.Write(expressionStr);
 					writer.Flush();
 
-					Scanner scan = new Scanner(len);
-					Parser.Parser pars = new Parser.Parser(scan);
+					Scanner scanner = new Scanner(stream);
+					Parser.Parser parser = new Parser.Parser(scanner);
 
-					pars.tool = new EditBoxparserHelper(
-						ExpressionLib,
+					parser.tool = new EditBoxparserHelper(
+						expressionLib,
 						funcCollect,
-						gloalAttributeChache);
+						globalAttributeCache);
 
-					pars.Parse();
+					parser.Parse();
 					// Any parse error aborts with the rewritten text, including inserted '*'
 					// signs, not the input as typed.
-					if (pars.errors.count > 0)
+					if (parser.errors.count > 0)
 						throw new MathException("Can`t parse: \"" + expressionStr + "\"");
-					expression = pars.tool.root;
+					expression = parser.tool.root;
 					writer.Close();
 				}
-				len.Close();
+				stream.Close();
 			}
 			return expression;
 		}

@@ -87,7 +87,7 @@ namespace SYROBEX.MathTree
 		/// <summary>
 		/// An unknown name is ignored silently, and nothing is added.
 		/// </summary>
-		private void SetExpression(string attrName, IExpression velueExpression)
+		private void SetExpression(string attrName, IExpression valueExpression)
 		{
 			for (int i = this.collection.Count - 1; i >= 0; i--)
 			{
@@ -97,7 +97,7 @@ namespace SYROBEX.MathTree
 					BaseAttribute attr = ex as BaseAttribute;
 					if (attr.Name == attrName)
 					{
-						attr.Value = velueExpression;
+						attr.Value = valueExpression;
 						return;
 					}
 				}

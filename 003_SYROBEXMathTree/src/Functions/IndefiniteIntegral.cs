@@ -105,8 +105,7 @@ namespace SYROBEX.MathTree.Functions
 
         public override string GetText()
         {
-            string str = "indefiniteIntegral(" + this.mainValue.GetText() + "," + this.integrVar.GetText() + ")";
-            return str;
+            return "indefiniteIntegral(" + this.mainValue.GetText() + "," + this.integrVar.GetText() + ")";
         }
 
         public override BaseExpression FillAttributes(List<IExpression> collect)
@@ -210,8 +209,7 @@ namespace SYROBEX.MathTree.Functions
 
         public override string GetText()
         {
-            string str = "integral(" + this.mainValue.GetText() + "," + this.integrVar.GetText() + "," + this.upperLimit.GetText() + ", " + this.lowerLimit.GetText() + ")";
-            return str;
+            return "integral(" + this.mainValue.GetText() + "," + this.integrVar.GetText() + "," + this.upperLimit.GetText() + ", " + this.lowerLimit.GetText() + ")";
         }
 
         public override BaseExpression FillAttributes(List<IExpression> collect)
@@ -227,7 +225,6 @@ namespace SYROBEX.MathTree.Functions
         public override IExpression Execute(MathAttributeCollection attributes)
         {
             MathAttributeCollection att = new MathAttributeCollection();
-            MathType attrType = null;
 
             IExpression execMainVal = this.mainValue.Execute(attributes);
             IExpression varExec     = this.integrVar.Execute(attributes);
@@ -240,27 +237,25 @@ namespace SYROBEX.MathTree.Functions
                 return new ScalarConstInt((execMainVal as ScalarConstInt).Number * ((upperExec as ScalarConstInt).Number - (lowerExec as ScalarConstInt).Number));
             }
 
-            attrType = execMainVal.MathType;
-
             att.Add(execMainVal);
 
             // Numeric evaluation needs both limits as constants and an integrand equal to the
             // integration variable. Otherwise the node stays symbolic.
             if (upperExec is ScalarConstInt && lowerExec is ScalarConstInt && att.Count == 1 && att[0].Equals(varExec))
             {
-                double resMax = 0;
-                double dx = 0;
+                double area = 0;
+                double trapezoid = 0;
                 double x = 0;
 
                 double b = (upperExec as ScalarConstInt).Number;
                 double a = (lowerExec as ScalarConstInt).Number;
                 // About 1000 steps per unit of interval length, so each step is at most 0.001
-                // wide. For a=0 and b=2 that gives p=2000 and h=0.001; for b below a the steps
+                // wide. For a=0 and b=2 that gives steps=2000 and h=0.001; for b below a the steps
                 // go down, and the result is negated.
-                double p = Math.Ceiling(Math.Abs(1000 * (b - a)));
+                double steps = Math.Ceiling(Math.Abs(1000 * (b - a)));
 
                 // На сколько маленький промежуток dx
-                double h = (b - a) / p;
+                double h = (b - a) / steps;
                 x = a;
 
                 double y = 0;
@@ -270,26 +265,25 @@ namespace SYROBEX.MathTree.Functions
                 // variable, so the caller's collection is not changed.
                 MathAttributeCollection collect = new MathAttributeCollection();
                 collect.AddRange(attributes);
-                ScalarAttrInt tempInt = new ScalarAttrInt(integrVar.Name);
-                collect.Add(tempInt);
+                ScalarAttrInt variable = new ScalarAttrInt(integrVar.Name);
+                collect.Add(variable);
 
                 // Each step moves x forward by h, evaluates y there and adds the trapezoid area
                 // h*(y_prev+y)/2. y starts at f(a).
-                tempInt.Value = new ScalarConstInt(x);
+                variable.Value = new ScalarConstInt(x);
                 y = (execMainVal.Execute(collect) as ScalarConstInt).Number;
-                for (int i = 0; i < p; i++)
+                for (int i = 0; i < steps; i++)
                 {
                     x = x + h;
 
-                    tempInt.Value = new ScalarConstInt(x);
+                    variable.Value = new ScalarConstInt(x);
 
-                    ScalarConstInt expYPlusDx = execMainVal.Execute(collect) as ScalarConstInt;
-                    yPlusDx = expYPlusDx.Number;
-                    dx = h * (yPlusDx + y) / 2;
-                    resMax = resMax + dx;
+                    yPlusDx = (execMainVal.Execute(collect) as ScalarConstInt).Number;
+                    trapezoid = h * (yPlusDx + y) / 2;
+                    area = area + trapezoid;
                     y = yPlusDx;
                 }
-                return new ScalarConstInt(resMax);
+                return new ScalarConstInt(area);
             }
             else
             {

@@ -35,29 +35,29 @@ namespace SYROBEX.MathTree.Functions
             : base()
         { }
 
-        public Max(IExpression int1, IExpression int2)
+        public Max(IExpression left, IExpression right)
         {
-            if (int1 == null || int2 == null)
+            if (left == null || right == null)
             {
                 throw new MathArgumentExeption("Missing operand!");
             }
 
-            this.operands.Add(int1);
-            this.operands.Add(int2);
+            this.operands.Add(left);
+            this.operands.Add(right);
         }
 
-        public Max(IExpression int1, IExpression int2, params IExpression[] intParams)
+        public Max(IExpression left, IExpression right, params IExpression[] others)
         {
-            if (!int1.MathType.Equals(int2.MathType))
+            if (!left.MathType.Equals(right.MathType))
             {
-                throw new Exception(string.Format("Types {0} and {1} incompatibility!", int1.MathType.ToString(), int2.MathType.ToString()));
+                throw new Exception(string.Format("Types {0} and {1} incompatibility!", left.MathType.ToString(), right.MathType.ToString()));
             }
 
-            this.operands.Add(int1);
-            this.operands.Add(int2);
-            foreach (IExpression expr in intParams)
+            this.operands.Add(left);
+            this.operands.Add(right);
+            foreach (IExpression expr in others)
             {
-                if (!expr.MathType.Equals(int1.MathType))
+                if (!expr.MathType.Equals(left.MathType))
                 {
                     throw new ArithmeticException("Max operation can not be performed because of an incompatibility types!");
                 }
@@ -130,29 +130,29 @@ namespace SYROBEX.MathTree.Functions
 
             // Folds from left to right: constant pairs give a constant, and anything else wraps
             // the result so far into a nested Max.
-            IExpression getMaxValue = null;
+            IExpression max = null;
 
             foreach (IExpression expr in operands)
             {
-                if (getMaxValue == null)
+                if (max == null)
                 {
-                    getMaxValue = expr.Execute(attributes);
+                    max = expr.Execute(attributes);
                 }
                 else
                 {
                     IExpression exprExecute = expr.Execute(attributes);
 
-                    if (exprExecute is ScalarConstInt && getMaxValue is ScalarConstInt)
+                    if (exprExecute is ScalarConstInt && max is ScalarConstInt)
                     {
-                        getMaxValue = new ScalarConstInt(Math.Max((exprExecute as ScalarConstInt).Number, (getMaxValue as ScalarConstInt).Number));
+                        max = new ScalarConstInt(Math.Max((exprExecute as ScalarConstInt).Number, (max as ScalarConstInt).Number));
                     }
                     else
                     {
-                        getMaxValue = new Max(exprExecute, getMaxValue);
+                        max = new Max(exprExecute, max);
                     }
                 }
             }
-            return getMaxValue;
+            return max;
         }
 
         public override List<IExpression> GetChilds()

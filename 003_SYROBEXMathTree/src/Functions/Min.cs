@@ -34,35 +34,35 @@ namespace SYROBEX.MathTree.Functions
         /// <summary>
         /// Both operands are required; null throws before anything is stored.
         /// </summary>
-        public Min(IExpression int1, IExpression int2)
+        public Min(IExpression left, IExpression right)
         {
-            if (int1 == null || int2 == null)
+            if (left == null || right == null)
             {
                 throw new MathArgumentExeption("Missing operand!");
             }
 
-            operands.Add(int1);
-            operands.Add(int2);
+            operands.Add(left);
+            operands.Add(right);
         }
 
         /// <summary>
         /// Every extra operand must have the same MathType as the first; a mismatch throws and
         /// leaves the node partly filled.
         /// </summary>
-        public Min(IExpression int1, IExpression int2, params IExpression[] intParams)
+        public Min(IExpression left, IExpression right, params IExpression[] others)
         {
-            if (!int1.MathType.Equals(int2.MathType))
+            if (!left.MathType.Equals(right.MathType))
             {
                 throw new Exception(String.Format("Types {0} and {1} incompatibility!",
-                    int1.MathType.ToString(), int2.MathType.ToString()));
+                    left.MathType.ToString(), right.MathType.ToString()));
             }
 
-            operands.Add(int1);
-            operands.Add(int2);
+            operands.Add(left);
+            operands.Add(right);
 
-            foreach (IExpression expr in intParams)
+            foreach (IExpression expr in others)
             {
-                if (!expr.MathType.Equals(int1.MathType))
+                if (!expr.MathType.Equals(left.MathType))
                 {
                     throw new ArithmeticException("Min operation can not be performed because of an incompatibility types!");
                 }
@@ -208,14 +208,14 @@ namespace SYROBEX.MathTree.Functions
         /// </summary>
         public override IExpression Clone()
         {
-            Min addition = new Min();
+            Min copy = new Min();
 
             foreach (IExpression expression in operands)
             {
-                addition.Add(expression.Clone());
+                copy.Add(expression.Clone());
             }
 
-            return addition;
+            return copy;
         }
 
         /// <summary>

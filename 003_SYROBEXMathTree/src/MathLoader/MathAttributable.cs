@@ -12,7 +12,7 @@ namespace SYROBEX.MathTree.MathLoader
 			: this()
 		{
 			// Ignore is the inverse of the flag passed in.
-			this.ignare = !flag;
+			this.ignore = !flag;
 		}
 
 		/// <summary> Указывает, какие значения могут быть
@@ -47,11 +47,11 @@ namespace SYROBEX.MathTree.MathLoader
 		}
 
 		private string attrName;
-		private bool   ignare;
+		private bool   ignore;
 
 		internal bool Ignore
 		{
-			get { return this.ignare; }
+			get { return this.ignore; }
 		}
 
 		/// <summary>

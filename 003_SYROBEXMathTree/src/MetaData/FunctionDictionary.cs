@@ -235,7 +235,7 @@ namespace SYROBEX.MathTree.MetaData
 					// "Brother" means the same runtime type, compared by full type name; the first
 					// match is returned.
 					if(bfc.GetType().FullName == bratherCollection.GetType().FullName)
-						return item as BaseFunctionCollection;
+						return bfc;
 				}
 			}
 			return null;

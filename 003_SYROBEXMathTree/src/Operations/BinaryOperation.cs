@@ -19,14 +19,14 @@ namespace SYROBEX.MathTree.Operations
             this.right = new AbstractAttribute();
         }
 
-        protected BinaryOperation(IExpression int1, IExpression int2)
+        protected BinaryOperation(IExpression left, IExpression right)
         {
-            if (int1 == null || int2 == null)
+            if (left == null || right == null)
             {
                 throw new MathArgumentExeption("Missing operand!");
             }
-            this.left = int1;
-            this.right = int2;
+            this.left = left;
+            this.right = right;
         }
 
         protected BinaryOperation(List<IExpression> collect)

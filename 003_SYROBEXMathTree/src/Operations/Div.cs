@@ -12,7 +12,7 @@ namespace SYROBEX.MathTree.Operations
     {
         public Div() { }
 
-        public Div(IExpression int1, IExpression int2) : base(int1, int2) { }
+        public Div(IExpression left, IExpression right) : base(left, right) { }
 
         public Div(List<IExpression> collect) : base(collect) { }
 

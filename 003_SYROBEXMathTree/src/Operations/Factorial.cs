@@ -191,12 +191,12 @@ namespace SYROBEX.MathTree.Operations
 				return new ScalarConstInt(1);
 
 			ScalarConstInt res = new ScalarConstInt(1);
-			ScalarConstInt xx = x.Clone() as ScalarConstInt;
-			// Example with x = 7 and n = 2: 7 * 5 * 3 = 105, and the loop stops when xx reaches 1.
-			while (xx > 1UL)
+			ScalarConstInt factor = x.Clone() as ScalarConstInt;
+			// Example with x = 7 and n = 2: 7 * 5 * 3 = 105, and the loop stops when factor reaches 1.
+			while (factor > 1UL)
 			{
-				res = ScalarConstInt.Mult(res, xx);
-				xx = ScalarConstInt.Diff(xx, n);
+				res = ScalarConstInt.Mult(res, factor);
+				factor = ScalarConstInt.Diff(factor, n);
 			}
 			return res;
 		}

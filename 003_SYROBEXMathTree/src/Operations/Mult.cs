@@ -12,7 +12,7 @@ namespace SYROBEX.MathTree.Operations
     {
         public Mult() { }
 
-        public Mult(IExpression int1, IExpression int2) : base(int1, int2) { }
+        public Mult(IExpression left, IExpression right) : base(left, right) { }
 
         public Mult(List<IExpression> collect) : base(collect) { }
 

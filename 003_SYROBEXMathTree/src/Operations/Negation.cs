@@ -126,24 +126,24 @@ namespace SYROBEX.MathTree.Operations
 
         public override IExpression Execute(MathAttributeCollection inAttributes)
         {
-            IExpression v1 = this.negativeExpression.Execute(inAttributes);
+            IExpression value = this.negativeExpression.Execute(inAttributes);
 
-            if (v1 is ScalarConstInt)
+            if (value is ScalarConstInt)
             {
-                ScalarConstInt lv1 = v1 as ScalarConstInt;
+                ScalarConstInt constant = value as ScalarConstInt;
                 // Changes the evaluated constant in place instead of making a new one; that object
                 // may also be held by the operand.
-                lv1.Number = lv1.Number * (-1);
-                return lv1;
+                constant.Number = constant.Number * (-1);
+                return constant;
             }
-            if (v1 is SYROBEX.MathTree.Types.Matrix)
+            if (value is Matrix)
             {
                 // A matrix is negated by multiplying by the scalar -1.
-                SYROBEX.MathTree.Types.Matrix m1 = SYROBEX.MathTree.Types.Matrix.CalcMult(v1 as SYROBEX.MathTree.Types.Matrix, new ScalarConstInt(-1), inAttributes);
-                return m1.Execute(inAttributes);
+                Matrix matrix = Matrix.CalcMult(value as Matrix, new ScalarConstInt(-1), inAttributes);
+                return matrix.Execute(inAttributes);
             }
             // Operands that cannot be folded remain as a symbolic negation.
-            return new Negation(v1);
+            return new Negation(value);
         }
 
         #endregion

@@ -11,7 +11,7 @@ namespace SYROBEX.MathTree.Operations
     {
         public Pow() { }
 
-        public Pow(IExpression int1, IExpression int2) : base(int1, int2) { }
+        public Pow(IExpression left, IExpression right) : base(left, right) { }
 
         public Pow(List<IExpression> collect) : base(collect) { }
 

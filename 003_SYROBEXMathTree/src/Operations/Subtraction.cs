@@ -12,7 +12,7 @@ namespace SYROBEX.MathTree.Operations
     {
         public Subtraction() { }
 
-        public Subtraction(IExpression int1, IExpression int2) : base(int1, int2) { }
+        public Subtraction(IExpression left, IExpression right) : base(left, right) { }
 
         public Subtraction(List<IExpression> collect) : base(collect) { }
 

@@ -28,34 +28,34 @@ namespace SYROBEX.MathTree.Operations
         /// <summary>
         /// Both operands are required; null throws before anything is stored.
         /// </summary>
-        public Summ(IExpression int1, IExpression int2)
+        public Summ(IExpression left, IExpression right)
         {
-            if (int1 == null || int2 == null)
+            if (left == null || right == null)
             {
                 throw new MathArgumentExeption("Missing operand!");
             }
 
-            this.operands.Add(int1);
-            this.operands.Add(int2);
+            this.operands.Add(left);
+            this.operands.Add(right);
         }
 
         /// <summary>
         /// Extra operands must all have the first operand's MathType or the constructor throws.
         /// </summary>
-        public Summ(IExpression int1, IExpression int2, params IExpression[] intParams)
+        public Summ(IExpression left, IExpression right, params IExpression[] others)
         {
-            if (!int1.MathType.Equals(int2.MathType))
+            if (!left.MathType.Equals(right.MathType))
             {
                 throw new Exception(String.Format("Types {0} and {1} incompatibility!",
-                    int1.MathType.ToString(), int2.MathType.ToString()));
+                    left.MathType.ToString(), right.MathType.ToString()));
             }
 
-            this.operands.Add(int1);
-            this.operands.Add(int2);
+            this.operands.Add(left);
+            this.operands.Add(right);
 
-            foreach (IExpression expr in intParams)
+            foreach (IExpression expr in others)
             {
-                if (!expr.MathType.Equals(int1.MathType))
+                if (!expr.MathType.Equals(left.MathType))
                 {
                     throw new ArithmeticException("Addition operation can not be performed because of an incompatibility types!");
                 }
@@ -155,8 +155,7 @@ namespace SYROBEX.MathTree.Operations
         {
             if (operands != null && operands.Count > 0)
             {
-                IExpression expres = operands[0] as IExpression;
-                return expres.MathType;
+                return (operands[0] as IExpression).MathType;
             }
             else
             {
@@ -222,10 +221,10 @@ namespace SYROBEX.MathTree.Operations
         /// Appends the operand to a clone, so the left Summ is never changed. Add's type check
         /// applies to the new operand.
         /// </summary>
-        public static Summ operator +(Summ int1, IExpression int2)
+        public static Summ operator +(Summ left, IExpression right)
         {
-            Summ res = int1.Clone() as Summ;
-            res.Add(int2);
+            Summ res = left.Clone() as Summ;
+            res.Add(right);
             return res;
         }
 
@@ -233,153 +232,153 @@ namespace SYROBEX.MathTree.Operations
         /// Numeric right-hand operands nest the whole sum as a single operand instead of flattening
         /// it.
         /// </summary>
-        public static Summ operator +(Summ int1, int int2)
+        public static Summ operator +(Summ left, int right)
         {
-            return new Summ(int1, new ScalarConstInt(int2));
+            return new Summ(left, new ScalarConstInt(right));
         }
 
-        public static Summ operator +(Summ int1, long int2)
+        public static Summ operator +(Summ left, long right)
         {
-            return new Summ(int1, new ScalarConstInt(int2));
+            return new Summ(left, new ScalarConstInt(right));
         }
 
-        public static Summ operator +(Summ int1, double int2)
+        public static Summ operator +(Summ left, double right)
         {
-            return new Summ(int1, new ScalarConstInt(int2));
+            return new Summ(left, new ScalarConstInt(right));
         }
 
-        public static Summ operator +(Summ int1, float int2)
+        public static Summ operator +(Summ left, float right)
         {
-            return new Summ(int1, new ScalarConstInt(int2));
+            return new Summ(left, new ScalarConstInt(right));
         }
 
-        public static Summ operator +(Summ int1, decimal int2)
+        public static Summ operator +(Summ left, decimal right)
         {
-            return new Summ(int1, new ScalarConstInt(int2));
-        }
-
-
-        public static Subtraction operator -(Summ int1, IExpression int2)
-        {
-            return new Subtraction(int1, int2);
-        }
-
-        public static Subtraction operator -(Summ int1, int int2)
-        {
-            return new Subtraction(int1, new ScalarConstInt(int2));
-        }
-
-        public static Subtraction operator -(Summ int1, long int2)
-        {
-            return new Subtraction(int1, new ScalarConstInt(int2));
-        }
-
-        public static Subtraction operator -(Summ int1, float int2)
-        {
-            return new Subtraction(int1, new ScalarConstInt(int2));
-        }
-
-        public static Subtraction operator -(Summ int1, double int2)
-        {
-            return new Subtraction(int1, new ScalarConstInt(int2));
-        }
-
-        public static Subtraction operator -(Summ int1, decimal int2)
-        {
-            return new Subtraction(int1, new ScalarConstInt(int2));
+            return new Summ(left, new ScalarConstInt(right));
         }
 
 
-        public static Mult operator *(Summ int1, IExpression int2)
+        public static Subtraction operator -(Summ left, IExpression right)
         {
-            return new Mult(int1, int2);
+            return new Subtraction(left, right);
         }
 
-        public static Mult operator *(Summ int1, int int2)
+        public static Subtraction operator -(Summ left, int right)
         {
-            return new Mult(int1, new ScalarConstInt(int2));
+            return new Subtraction(left, new ScalarConstInt(right));
         }
 
-        public static Mult operator *(Summ int1, long int2)
+        public static Subtraction operator -(Summ left, long right)
         {
-            return new Mult(int1, new ScalarConstInt(int2));
+            return new Subtraction(left, new ScalarConstInt(right));
         }
 
-        public static Mult operator *(Summ int1, float int2)
+        public static Subtraction operator -(Summ left, float right)
         {
-            return new Mult(int1, new ScalarConstInt(int2));
+            return new Subtraction(left, new ScalarConstInt(right));
         }
 
-        public static Mult operator *(Summ int1, double int2)
+        public static Subtraction operator -(Summ left, double right)
         {
-            return new Mult(int1, new ScalarConstInt(int2));
+            return new Subtraction(left, new ScalarConstInt(right));
         }
 
-        public static Mult operator *(Summ int1, decimal int2)
+        public static Subtraction operator -(Summ left, decimal right)
         {
-            return new Mult(int1, new ScalarConstInt(int2));
-        }
-
-
-        public static Div operator /(Summ int1, IExpression int2)
-        {
-            return new Div(int1, int2);
-        }
-
-        public static Div operator /(Summ int1, int int2)
-        {
-            return new Div(int1, new ScalarConstInt(int2));
-        }
-
-        public static Div operator /(Summ int1, long int2)
-        {
-            return new Div(int1, new ScalarConstInt(int2));
-        }
-
-        public static Div operator /(Summ int1, float int2)
-        {
-            return new Div(int1, new ScalarConstInt(int2));
-        }
-
-        public static Div operator /(Summ int1, double int2)
-        {
-            return new Div(int1, new ScalarConstInt(int2));
-        }
-
-        public static Div operator /(Summ int1, decimal int2)
-        {
-            return new Div(int1, new ScalarConstInt(int2));
+            return new Subtraction(left, new ScalarConstInt(right));
         }
 
 
-        public static Pow operator ^(Summ int1, IExpression int2)
+        public static Mult operator *(Summ left, IExpression right)
         {
-            return new Pow(int1, int2);
+            return new Mult(left, right);
         }
 
-        public static Pow operator ^(Summ int1, int int2)
+        public static Mult operator *(Summ left, int right)
         {
-            return new Pow(int1, new ScalarConstInt(int2));
+            return new Mult(left, new ScalarConstInt(right));
         }
 
-        public static Pow operator ^(Summ int1, long int2)
+        public static Mult operator *(Summ left, long right)
         {
-            return new Pow(int1, new ScalarConstInt(int2));
+            return new Mult(left, new ScalarConstInt(right));
         }
 
-        public static Pow operator ^(Summ int1, float int2)
+        public static Mult operator *(Summ left, float right)
         {
-            return new Pow(int1, new ScalarConstInt(int2));
+            return new Mult(left, new ScalarConstInt(right));
         }
 
-        public static Pow operator ^(Summ int1, double int2)
+        public static Mult operator *(Summ left, double right)
         {
-            return new Pow(int1, new ScalarConstInt(int2));
+            return new Mult(left, new ScalarConstInt(right));
         }
 
-        public static Pow operator ^(Summ int1, decimal int2)
+        public static Mult operator *(Summ left, decimal right)
         {
-            return new Pow(int1, new ScalarConstInt(int2));
+            return new Mult(left, new ScalarConstInt(right));
+        }
+
+
+        public static Div operator /(Summ left, IExpression right)
+        {
+            return new Div(left, right);
+        }
+
+        public static Div operator /(Summ left, int right)
+        {
+            return new Div(left, new ScalarConstInt(right));
+        }
+
+        public static Div operator /(Summ left, long right)
+        {
+            return new Div(left, new ScalarConstInt(right));
+        }
+
+        public static Div operator /(Summ left, float right)
+        {
+            return new Div(left, new ScalarConstInt(right));
+        }
+
+        public static Div operator /(Summ left, double right)
+        {
+            return new Div(left, new ScalarConstInt(right));
+        }
+
+        public static Div operator /(Summ left, decimal right)
+        {
+            return new Div(left, new ScalarConstInt(right));
+        }
+
+
+        public static Pow operator ^(Summ left, IExpression right)
+        {
+            return new Pow(left, right);
+        }
+
+        public static Pow operator ^(Summ left, int right)
+        {
+            return new Pow(left, new ScalarConstInt(right));
+        }
+
+        public static Pow operator ^(Summ left, long right)
+        {
+            return new Pow(left, new ScalarConstInt(right));
+        }
+
+        public static Pow operator ^(Summ left, float right)
+        {
+            return new Pow(left, new ScalarConstInt(right));
+        }
+
+        public static Pow operator ^(Summ left, double right)
+        {
+            return new Pow(left, new ScalarConstInt(right));
+        }
+
+        public static Pow operator ^(Summ left, decimal right)
+        {
+            return new Pow(left, new ScalarConstInt(right));
         }
 
         #endregion

@@ -20,13 +20,13 @@ namespace SYROBEX.MathTree.Parser
         public IExpression root;
         private Dictionary<Guid, IExpression> childExpressionDictionary;
         private FunctionDictionary functionCollection;
-        private MathAttributeCollection globalAttributesChache;
+        private MathAttributeCollection globalAttributesCache;
 
-        public EditBoxparserHelper(Dictionary<Guid, IExpression> childExpressions, FunctionDictionary funcCollect, MathAttributeCollection controlAttrChace)
+        public EditBoxparserHelper(Dictionary<Guid, IExpression> childExpressions, FunctionDictionary funcCollect, MathAttributeCollection controlAttrCache)
         {
             childExpressionDictionary = childExpressions;
             functionCollection = funcCollect;
-            globalAttributesChache = controlAttrChace;
+            globalAttributesCache = controlAttrCache;
         }
 
         public ScalarConstInt CreateScalarConstInt(string number, bool minus)
@@ -35,8 +35,7 @@ namespace SYROBEX.MathTree.Parser
             {
                 number = "-" + number;
             }
-            ScalarConstInt v1 = new ScalarConstInt(number);
-            return v1;
+            return new ScalarConstInt(number);
         }
 
         public IExpression CreateMult(string number, string attributeName, bool minus)
@@ -47,11 +46,7 @@ namespace SYROBEX.MathTree.Parser
             {
                 return this.CreateScalarConstInt(number, minus);
             }
-            ScalarConstInt v1 = this.CreateScalarConstInt(number, minus);
-            BaseAttribute v2 = this.CreateAttribute(attributeName);
-            IExpression res = new Mult(v1, v2);
-
-            return res;
+            return new Mult(this.CreateScalarConstInt(number, minus), this.CreateAttribute(attributeName));
         }
 
         public void Test()
@@ -60,40 +55,40 @@ namespace SYROBEX.MathTree.Parser
 
         public BaseAttribute CreateAssignedAttribute(string attributeName, IExpression value)
         {
-            BaseAttribute ats = this.CreateAttribute(attributeName);
-            ats.Value = value;
-            return ats;
+            BaseAttribute attribute = this.CreateAttribute(attributeName);
+            attribute.Value = value;
+            return attribute;
         }
 
-        public BaseAttribute CreateAttribute(string IdentName)
+        public BaseAttribute CreateAttribute(string identName)
         {
             // Attributes are shared by name through the cache, so the same name always gives the
             // same object.
-            BaseAttribute ats = globalAttributesChache.GetAttributeByName(IdentName) as BaseAttribute;
-            if (ats != null)
+            BaseAttribute cached = globalAttributesCache.GetAttributeByName(identName);
+            if (cached != null)
             { 
-                return ats; 
+                return cached; 
             }
 
-            AbstractAttribute attr1 = new AbstractAttribute(IdentName);
+            AbstractAttribute attribute = new AbstractAttribute(identName);
             // An unknown name is added to the shared cache, and later lookups of the same name
             // return it.
-            globalAttributesChache.Add(attr1);            
-            return attr1;
+            globalAttributesCache.Add(attribute);            
+            return attribute;
         }
 
-        public IExpression CreateAttributeOrFunction(string IdentName, List<IExpression> functionParams,int flag)
+        public IExpression CreateAttributeOrFunction(string identName, List<IExpression> functionParams,int flag)
         {
             // A name with no arguments is read as an attribute, not as a function call.
             if (functionParams == null || functionParams.Count == 0)
             {
-                return this.CreateAttribute(IdentName);
+                return this.CreateAttribute(identName);
             }
 
-            BaseFunction func = functionCollection.GetFunctionByName(IdentName);
+            BaseFunction func = functionCollection.GetFunctionByName(identName);
             if (func == null)
             {
-                throw new InvalidNameException("Function is not found! Function name: " + IdentName);
+                throw new InvalidNameException("Function is not found! Function name: " + identName);
             }
 
             IExpression expr = func.Expression;
@@ -115,23 +110,23 @@ namespace SYROBEX.MathTree.Parser
             }
 
 
-            BaseExpression nFunctionExpr = expr as BaseExpression;
+            BaseExpression functionExpr = expr as BaseExpression;
             // Берем параметры функции из коллекции аттрибутов
-            MathAttributeCollection functionAttrCollect = nFunctionExpr.GetAttributes();
+            MathAttributeCollection functionAttrCollect = functionExpr.GetAttributes();
 
             // Built-in expressions create a new node from the arguments; user functions instead
             // have their parameters substituted.
             if (func.Expression != null)
             {
-                return nFunctionExpr.FillAttributes(functionParams);
+                return functionExpr.FillAttributes(functionParams);
             }
             // Extra arguments or extra parameters beyond the shorter list are left out without an
             // error.
             for (int z = 0; z < Math.Min(functionAttrCollect.Count, functionParams.Count); z++)
             {
-                nFunctionExpr = (BaseExpression)nFunctionExpr.Change(functionAttrCollect[z], functionParams[z]);
+                functionExpr = functionExpr.Change(functionAttrCollect[z], functionParams[z]);
             }
-            return nFunctionExpr;
+            return functionExpr;
 
 
         }

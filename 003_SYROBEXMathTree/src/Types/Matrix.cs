@@ -19,16 +19,16 @@ namespace SYROBEX.MathTree.Types
         /// Here n is the row count and m the column count, the reverse of the naming in the other
         /// constructor.
         /// </summary>
-        public Matrix(int[,] matr)
+        public Matrix(int[,] values)
         {
-            int n = matr.GetLength(0);
-            int m = matr.GetLength(1);
+            int n = values.GetLength(0);
+            int m = values.GetLength(1);
             matrix = new IExpression[n, m];
             for (int i = 0; i < n; i++)
             {
                 for (int j = 0; j < m; j++)
                 {
-                    this[i, j] = new Types.ScalarConstInt(matr[i, j]);
+                    this[i, j] = new ScalarConstInt(values[i, j]);
                 }
             }
         }
@@ -132,11 +132,11 @@ namespace SYROBEX.MathTree.Types
             }
             return result;
         }
-        static public Matrix CalcSub(Matrix a, Types.ScalarConstInt b, MathAttributeCollection collection)
+        static public Matrix CalcSub(Matrix a, ScalarConstInt b, MathAttributeCollection collection)
         {
             return a.CalcSub(b, collection);
         }
-        public Matrix CalcSub(Types.ScalarConstInt b, MathAttributeCollection collection)
+        public Matrix CalcSub(ScalarConstInt b, MathAttributeCollection collection)
         {
             Matrix result = new Matrix(this.RowsCount, this.ColumnsCount);
             for (int i = 0; i < this.RowsCount; i++)
@@ -149,11 +149,11 @@ namespace SYROBEX.MathTree.Types
             }
             return result;
         }
-        static public Matrix CalcDiv(Matrix a, Types.ScalarConstInt b, MathAttributeCollection collection)
+        static public Matrix CalcDiv(Matrix a, ScalarConstInt b, MathAttributeCollection collection)
         {
             return a.CalcDiv(b, collection);
         }
-        public Matrix CalcDiv(Types.ScalarConstInt b, MathAttributeCollection collection)
+        public Matrix CalcDiv(ScalarConstInt b, MathAttributeCollection collection)
         {
             Matrix result = new Matrix(this.RowsCount, this.ColumnsCount);
             for (int i = 0; i < this.RowsCount; i++)
@@ -166,11 +166,11 @@ namespace SYROBEX.MathTree.Types
             }
             return result;
         }
-        static public Matrix CalcMult(Matrix a, Types.ScalarConstInt b, MathAttributeCollection collection)
+        static public Matrix CalcMult(Matrix a, ScalarConstInt b, MathAttributeCollection collection)
         {
             return a.CalcMult(b, collection);
         }
-        public Matrix CalcMult(Types.ScalarConstInt b, MathAttributeCollection collection)
+        public Matrix CalcMult(ScalarConstInt b, MathAttributeCollection collection)
         {
             Matrix result = new Matrix(this.RowsCount, this.ColumnsCount);
             for (int i = 0; i < this.RowsCount; i++)
@@ -207,7 +207,7 @@ namespace SYROBEX.MathTree.Types
                         // zero term.
                         if (sum == null)
                             sum = mult;
-                        else if (mult != new Types.ScalarConstInt())
+                        else if (mult != new ScalarConstInt())
                             sum = new Operations.Summ(sum, mult);
                     }
 
@@ -225,11 +225,11 @@ namespace SYROBEX.MathTree.Types
         {
             return a.CalcSumm(b, collection, false);
         }
-        static public Matrix CalcSumm(Matrix a, Types.ScalarConstInt b, MathAttributeCollection collection)
+        static public Matrix CalcSumm(Matrix a, ScalarConstInt b, MathAttributeCollection collection)
         {
             return a.CalcSumm(b, collection);
         }
-        public Matrix CalcSumm(Types.ScalarConstInt b, MathAttributeCollection collection)
+        public Matrix CalcSumm(ScalarConstInt b, MathAttributeCollection collection)
         {
             // Starts from a clone so this matrix is not modified. Each cell is read from the clone
             // before it is overwritten.
@@ -272,11 +272,11 @@ namespace SYROBEX.MathTree.Types
             {
                 for (int j = 0; j < this.ColumnsCount; j++)
                 {
-                    IExpression summ = new Operations.Subtraction(result[i, j], b[i, j]);
+                    IExpression difference = new Operations.Subtraction(result[i, j], b[i, j]);
                     if (symbolic)
-                        result[i, j] = summ;
+                        result[i, j] = difference;
                     else
-                        result[i, j] = summ.Execute(collection);
+                        result[i, j] = difference.Execute(collection);
                 }
             }
             return result;
