@@ -26,7 +26,7 @@ namespace SYROBEX
     [LicenseProvider(typeof(MyLicenseProvider))]
     public class MathControl : Control
     {
-        private System.EventHandler deleueValue;
+        private System.EventHandler valueChanged;
 
         [Category("General")]
         [EditorBrowsable(EditorBrowsableState.Advanced)]
@@ -35,36 +35,36 @@ namespace SYROBEX
         {
             add
             {
-                EventHandler val2;
-                EventHandler val = this.deleueValue;
+                EventHandler previousHandler;
+                EventHandler currentHandler = this.valueChanged;
                 do
                 {
-                    val2 = val;
-                    val = Interlocked.CompareExchange<EventHandler>(
-                        ref this.deleueValue, 
-                        (EventHandler)Delegate.Combine(val2, value), val2);
+                    previousHandler = currentHandler;
+                    currentHandler = Interlocked.CompareExchange<EventHandler>(
+                        ref this.valueChanged, 
+                        (EventHandler)Delegate.Combine(previousHandler, value), previousHandler);
                 }
-                while (val != val2);
+                while (currentHandler != previousHandler);
             }
             remove
             {
-                EventHandler b = this.deleueValue;
-                EventHandler c;
+                EventHandler currentHandler = this.valueChanged;
+                EventHandler previousHandler;
                 do
                 {
-                    c = b;
-                    EventHandler d = (EventHandler)
-                        Delegate.Remove(c, value);
-                    b = Interlocked.CompareExchange(
-                        ref this.deleueValue,
-                        d,
-                        c);
+                    previousHandler = currentHandler;
+                    EventHandler newHandler = (EventHandler)
+                        Delegate.Remove(previousHandler, value);
+                    currentHandler = Interlocked.CompareExchange(
+                        ref this.valueChanged,
+                        newHandler,
+                        previousHandler);
                 }
-                while (b != c);
+                while (currentHandler != previousHandler);
             }
         }
 
-        private System.Windows.Forms.DragEventHandler dragEventHandler;
+        private System.Windows.Forms.DragEventHandler dragDropExpression;
         [Category("Drag Drop")]
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         [Browsable(true)]
@@ -72,36 +72,36 @@ namespace SYROBEX
         {
             add
             {
-                DragEventHandler val2;
-                DragEventHandler val = this.dragEventHandler;
+                DragEventHandler previousHandler;
+                DragEventHandler currentHandler = this.dragDropExpression;
                 do
                 {
-                    val2 = val;
-                    val = Interlocked.CompareExchange<DragEventHandler>(
-                        ref this.dragEventHandler, 
-                        (DragEventHandler)Delegate.Combine(val2,
-                        value), val2);
+                    previousHandler = currentHandler;
+                    currentHandler = Interlocked.CompareExchange<DragEventHandler>(
+                        ref this.dragDropExpression, 
+                        (DragEventHandler)Delegate.Combine(previousHandler,
+                        value), previousHandler);
                 }
-                while (val != val2); 
+                while (currentHandler != previousHandler); 
             }
             remove
             {
-                DragEventHandler val2;
-                DragEventHandler val = this.dragEventHandler;
+                DragEventHandler previousHandler;
+                DragEventHandler currentHandler = this.dragDropExpression;
                 do
                 {
-                    val2 = val;
-                    DragEventHandler dragEventHandler3 = (DragEventHandler)
-                        Delegate.Remove(val2, value);
-                    val = Interlocked.CompareExchange<DragEventHandler>(
-                        ref this.dragEventHandler, 
-                        dragEventHandler3,
-                        val2);
-                } while (val != val2);
+                    previousHandler = currentHandler;
+                    DragEventHandler newHandler = (DragEventHandler)
+                        Delegate.Remove(previousHandler, value);
+                    currentHandler = Interlocked.CompareExchange<DragEventHandler>(
+                        ref this.dragDropExpression, 
+                        newHandler,
+                        previousHandler);
+                } while (currentHandler != previousHandler);
             }
         }
 
-        private System.Windows.Forms.DragEventHandler dragEventHandler2;
+        private System.Windows.Forms.DragEventHandler dragOverExpression;
         [Category("Drag Drop")]
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         [Browsable(true)]
@@ -109,31 +109,31 @@ namespace SYROBEX
         {
             add 
             {
-                DragEventHandler val2;
-                DragEventHandler val = this.dragEventHandler2;
+                DragEventHandler previousHandler;
+                DragEventHandler currentHandler = this.dragOverExpression;
                 do
                 {
-                    val2 = val;
-                    val = Interlocked.CompareExchange<DragEventHandler>(
-                        ref this.dragEventHandler2, 
-                        (DragEventHandler)Delegate.Combine(val2, value), 
-                        val2);
-                } while (val != val2); 
+                    previousHandler = currentHandler;
+                    currentHandler = Interlocked.CompareExchange<DragEventHandler>(
+                        ref this.dragOverExpression, 
+                        (DragEventHandler)Delegate.Combine(previousHandler, value), 
+                        previousHandler);
+                } while (currentHandler != previousHandler); 
             }
             remove 
             {
-                DragEventHandler val2;
-                DragEventHandler val = this.dragEventHandler2;
+                DragEventHandler previousHandler;
+                DragEventHandler currentHandler = this.dragOverExpression;
                 do
                 {
-                    val2 = val;
-                    DragEventHandler d = (DragEventHandler)
-                        Delegate.Remove(val2, value);
-                    val = Interlocked.CompareExchange<DragEventHandler>(
-                        ref this.dragEventHandler2,
-                        d,
-                        val2);
-                } while (val != val2); 
+                    previousHandler = currentHandler;
+                    DragEventHandler newHandler = (DragEventHandler)
+                        Delegate.Remove(previousHandler, value);
+                    currentHandler = Interlocked.CompareExchange<DragEventHandler>(
+                        ref this.dragOverExpression,
+                        newHandler,
+                        previousHandler);
+                } while (currentHandler != previousHandler); 
             }
         }
         private Border3DStyle borderStyle = Border3DStyle.Flat;
@@ -173,23 +173,23 @@ namespace SYROBEX
 
         void mathPanel1_DragOverExpression(object sender, DragEventArgs e)
         {
-            if (this.dragEventHandler2 != null)
+            if (this.dragOverExpression != null)
             {
-                this.dragEventHandler2(sender, e);
+                this.dragOverExpression(sender, e);
             }
         }
         void mathPanel1_DragDropExpression(object sender, DragEventArgs e)
         {
-            if (this.dragEventHandler != null)
+            if (this.dragDropExpression != null)
             {
-                this.dragEventHandler(sender, e);
+                this.dragDropExpression(sender, e);
             }
         }
         void mathPanel1_ValueChanged(object sender, EventArgs e)
         {
-            if (this.deleueValue != null)
+            if (this.valueChanged != null)
             {
-                this.deleueValue(
+                this.valueChanged(
                     this,
                     new EventArgs());
             }
@@ -201,7 +201,7 @@ namespace SYROBEX
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new ExpressionBinder();
                 // Save writes no data for an empty control, and that loads as an empty control.
-                SYROBEX.MathTree.IExpression newRoot = data.Length == 0 ? null : formatter.Deserialize(stream) as SYROBEX.MathTree.IExpression;
+                IExpression newRoot = data.Length == 0 ? null : formatter.Deserialize(stream) as IExpression;
                 this.LoadExpression(newRoot);
                 stream.Close();
             }
@@ -250,7 +250,7 @@ namespace SYROBEX
 
         public void LoadFromString(string strExpression, MathAttributeCollection attributeCollection)
         {
-            SYROBEX.MathTree.IExpression newRoot = SYROBEX.MathTree.BaseExpression.Parse(
+            IExpression newRoot = BaseExpression.Parse(
                 strExpression,
                 null,
                 this.ContentMetadata.FunctionDictionary,
@@ -263,17 +263,16 @@ namespace SYROBEX
         }
         public void LoadFromString(string strExpression)
         {
-            MathAttributeCollection attributeCollection = new MathAttributeCollection();
             this.LoadFromString(
                 strExpression,
-                attributeCollection);
+                new MathAttributeCollection());
         }
         public string SaveToString()
         {
             if (this.Expression == null)
                 return String.Empty;
 
-            SYROBEX.MathTree.IExpression root = this.Expression as SYROBEX.MathTree.IExpression;
+            IExpression root = this.Expression as IExpression;
             return root.GetText();
         }
 
@@ -325,7 +324,7 @@ namespace SYROBEX
         {
             this.mathPanel1.Paste();
         }
-        public void Paste(SYROBEX.MathTree.IExpression expression)
+        public void Paste(IExpression expression)
         {
             this.mathPanel1.Paste(expression);
         }
@@ -526,10 +525,10 @@ namespace SYROBEX
             if (String.IsNullOrEmpty(strKey))
                 return;
 
-            BaseFunction fnct = this.ContentMetadata.FunctionDictionary.GetFunctionByName(strKey);
-            if (fnct != null)
+            BaseFunction function = this.ContentMetadata.FunctionDictionary.GetFunctionByName(strKey);
+            if (function != null)
             {
-                ShapeCollection shapes = Expression2ShapeConvertor.CreateEmptyFunction(fnct);
+                ShapeCollection shapes = Expression2ShapeConvertor.CreateEmptyFunction(function);
                 
                 if (shapes != null)
                 {

@@ -41,7 +41,7 @@ namespace SYROBEX.BaseShape
         #region  Timer Cursor
 
         private bool isShow = true;         //Отображать ли курсор
-        private bool b = true;              //Мигает ли курсор
+        private bool blinkVisible = true;   //Мигает ли курсор
         private Timer timer = new Timer();  //Таймер для мигания курсора
         /// <summary>
         /// Конструктор класса курсора
@@ -59,9 +59,9 @@ namespace SYROBEX.BaseShape
         private void timer_Tick(object sender, EventArgs e)
         {
             // The blink state keeps toggling even while no shape has focus.
-            b = !b;
+            blinkVisible = !blinkVisible;
             if (focusedShape != null)
-                focusedShape.InvalidateCursor(b);
+                focusedShape.InvalidateCursor(blinkVisible);
         }
 
         #endregion
