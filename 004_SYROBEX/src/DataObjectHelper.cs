@@ -58,18 +58,18 @@ namespace SYROBEX
             {
                 ShapeCollection sc = collection[i];
                 int maxH = 0;
-                int rw = 0;
+                int rowWidth = 0;
                 foreach (ShapeBase sb in sc)
                 {
                     minx = Math.Min(sb.Location.X, minx);
                     miny = Math.Min(sb.Location.Y, miny);
                     maxH = Math.Max(sb.Location.Y + sb.Size.Height, maxH);
-                    rw += sb.Size.Width;
+                    rowWidth += sb.Size.Width;
                 }
                 height += maxH;
                 if (i != 0)
                     height += loptions.LineSpacing;
-                width = Math.Max(rw, width);
+                width = Math.Max(rowWidth, width);
             }
             // A zero-sized Bitmap cannot be created, so empty input returns no image.
             if (width == 0 || height == 0)
@@ -105,7 +105,6 @@ namespace SYROBEX
         {
             // The "Math" format takes priority over "Expression".
             object o = data.GetData("Math");
-            ShapeCollection col;
             if (o != null)
             {
                 if (o is ShapeCollection)
@@ -117,9 +116,7 @@ namespace SYROBEX
             o = data.GetData("Expression");
             if (o != null && o is IExpression)
             {
-                IExpression exp = o as IExpression;
-                col = Expression2ShapeConvertor.ConvertMathTree2MathView(exp, metadata);
-                return new ShapeCollection[] { col };
+                return new ShapeCollection[] { Expression2ShapeConvertor.ConvertMathTree2MathView(o as IExpression, metadata) };
             }
             // Returns an empty array, not null, when neither format is present.
             return new ShapeCollection[0];

@@ -51,8 +51,6 @@ namespace SYROBEX
                 collection.Add(new LeftCircleBracket());
                 for (int i = 0; i < func.Mparams.Count; i++)
                 {
-                    IExpression param = func.Mparams[i];
-
                     collection = ConvertText2Shapes(collection, GenerateAttrName(i));
                     if (i != func.Mparams.Count - 1)
                     {
@@ -113,18 +111,18 @@ namespace SYROBEX
                 return collection;
             if (expression is BaseExpression)
             {
-                BaseExpression beKnode = (expression as BaseExpression);
+                BaseExpression node = (expression as BaseExpression);
 
                 #region add left bracket
                 // Brackets wrap whatever the view type produces, even when the function is unknown
                 // and nothing else is added.
-                if (beKnode.IsBrecketed)
+                if (node.IsBrecketed)
                 {
                     collection.Add(new LeftCircleBracket());
                 }
                 #endregion
 
-                BaseFunction mdFunction = metadata.FunctionDictionary.GetFunctionByName(beKnode.TypeName);
+                BaseFunction mdFunction = metadata.FunctionDictionary.GetFunctionByName(node.TypeName);
                 // Unknown function names give no shapes for the node, leaving an empty pair of
                 // brackets if it is bracketed.
                 if (mdFunction != null)
@@ -132,29 +130,29 @@ namespace SYROBEX
                     switch (mdFunction.ViewType)
                     {
                         case BaseFunction.ViewTypes.Operator:
-                            collection = ConvertBynaryOperator2Shapes(collection, beKnode, metadata, mdFunction);
+                            collection = ConvertBynaryOperator2Shapes(collection, node, metadata, mdFunction);
                             break;
                         case BaseFunction.ViewTypes.Default:
-                            collection = ConvertFunction2Shapes(collection, beKnode, metadata);
+                            collection = ConvertFunction2Shapes(collection, node, metadata);
                             break;
                         case BaseFunction.ViewTypes.Graphic:
-                            collection = ConvertFunction2GraphicView(collection, beKnode, mdFunction, metadata);
+                            collection = ConvertFunction2GraphicView(collection, node, mdFunction, metadata);
                             break;
                         case BaseFunction.ViewTypes.Attachment:
-                            collection = ConvertFunction2AttachmentShape(collection, beKnode, mdFunction, metadata);
+                            collection = ConvertFunction2AttachmentShape(collection, node, mdFunction, metadata);
                             break;
                         case BaseFunction.ViewTypes.OverrideToGraphic:
-                            collection = ConvertOverrrideConvert2ShapeView(collection, beKnode, mdFunction, metadata);
+                            collection = ConvertOverrrideConvert2ShapeView(collection, node, mdFunction, metadata);
                             break;
                         case BaseFunction.ViewTypes.Hard:
-                            collection = ConvertFunction2HardView(collection, beKnode, mdFunction, metadata);
+                            collection = ConvertFunction2HardView(collection, node, mdFunction, metadata);
                             break;
                         default:
                             break;
                     }
                 }
                 #region add right bracket
-                if (beKnode.IsBrecketed)
+                if (node.IsBrecketed)
                 {
                     collection.Add(new RightCircleBracket());
                 }
@@ -187,8 +185,7 @@ namespace SYROBEX
                     // not expanded.
                     if (isRoot)
                     {
-                        ShapeCollection attrT = ConvertText2Shapes(new ShapeCollection(), attribute.GetText());
-                        collection.AddRange(attrT);
+                        collection.AddRange(ConvertText2Shapes(new ShapeCollection(), attribute.GetText()));
                         collection.Add(new Assign());
                         // Passing false keeps assigned variables inside the value from being
                         // expanded a second time.
@@ -353,8 +350,7 @@ namespace SYROBEX
                     // The shape is created by reflection from the type name stored in the function
                     // metadata; a name that resolves to no ShapeBase yields null, which callers
                     // then add or call SetChilds on.
-                    ShapeBase operatorShape = System.ComponentModel.TypeDescriptor.CreateInstance(null, type, null, null) as ShapeBase;
-                    return operatorShape;
+                    return System.ComponentModel.TypeDescriptor.CreateInstance(null, type, null, null) as ShapeBase;
                 }
             }
             return null;

@@ -151,7 +151,7 @@ namespace SYROBEX
         private void table_ValueChanged(object sender, EventArgs e)
         {
             // Any change makes the parsed cache stale, so the Expression getter parses again.
-            chacheExpressionCollection = null;
+            cacheExpressionCollection = null;
             if (ValueChanged != null)
             {
                 ValueChanged(sender, e);
@@ -176,19 +176,19 @@ namespace SYROBEX
             {
                 // Only the first parsed row is returned; an empty cache is parsed again on each
                 // read and gives null.
-                if (chacheExpressionCollection != null && chacheExpressionCollection.Count > 0)
+                if (cacheExpressionCollection != null && cacheExpressionCollection.Count > 0)
                 {
-                    return chacheExpressionCollection[0];
+                    return cacheExpressionCollection[0];
                 }
 
-                chacheExpressionCollection = table.Parse();
+                cacheExpressionCollection = table.Parse();
 
-                if (chacheExpressionCollection.Count < 1)
+                if (cacheExpressionCollection.Count < 1)
                 {
                     return null;
                 }
 
-                return chacheExpressionCollection[0];
+                return cacheExpressionCollection[0];
             }
             set
             {
@@ -205,7 +205,7 @@ namespace SYROBEX
 
                 LoadExpression(value as IExpression, true);
 
-                chacheExpressionCollection = null;
+                cacheExpressionCollection = null;
 
                 table.UpdateSizes();
 
@@ -215,7 +215,7 @@ namespace SYROBEX
                 }
             }
         }
-        private ExpressionCollection chacheExpressionCollection = null;
+        private ExpressionCollection cacheExpressionCollection = null;
 
         /// <summary>
         /// null要素の表示、非表示を表を設定または取得します。
@@ -338,7 +338,6 @@ namespace SYROBEX
         {
             // Loads the full type set; derived classes may override this to supply another.
             Metadata.TypeCollection = MetadataHelper.GetFullTypeCollection();
-            return;
         }
 
         /// <summary>
@@ -353,12 +352,12 @@ namespace SYROBEX
         /// <summary>
         /// <see cref="IExpression"/>のデータをロードします。
         /// </summary>
-        public void LoadExpression(IExpression expr, bool isIpdata)
+        public void LoadExpression(IExpression expr, bool isUpdate)
         {
             var collection = Expression2ShapeConvertor.ConvertMathTree2MathView(expr, Metadata);
             table.InsertNextRow(collection);
 
-            if (isIpdata)
+            if (isUpdate)
             {
                 this.Invalidate();
             }
@@ -578,8 +577,7 @@ namespace SYROBEX
                     Selection s = selectedShapes[i];
                     if (i == 0)
                     {
-                        ShapeBase parent = s.GetStartShape();
-                        parent.OnKeyPressMessage(sender, e, s);
+                        s.GetStartShape().OnKeyPressMessage(sender, e, s);
                         continue;
                     }
                     s.Delete();
@@ -617,7 +615,7 @@ namespace SYROBEX
                         return;
                     }
 
-                    DragDropEffects effect = this.DoDragDrop(
+                    this.DoDragDrop(
                         DataObjectHelper.ConvertToDataObject(selections, board.Metadata, board.LayoutOptions), DragDropEffects.Copy);
                 }
 
@@ -773,8 +771,7 @@ namespace SYROBEX
         /// </summary>
         public void Paste(ShapeCollection collection)
         {
-            ShapeCollection[] collections = new ShapeCollection[] { collection };
-            Paste(collections);
+            Paste(new ShapeCollection[] { collection });
         }
 
         /// <summary>
@@ -1007,9 +1004,9 @@ namespace SYROBEX
                 return;
             }
 
-            ShapeCollection[] xe = DataObjectHelper.ConvertToShapeCollection(
+            ShapeCollection[] collections = DataObjectHelper.ConvertToShapeCollection(
                 e.Data as DataObject, board.Metadata);
-            if (xe == null || xe.Length == 0)
+            if (collections == null || collections.Length == 0)
             {
                 e.Effect = DragDropEffects.None;
                 board.IsDragAnDrop = false;
@@ -1029,7 +1026,7 @@ namespace SYROBEX
             }
 
             // ドラッグアンドドロップの元を削除します。
-            foreach (var item in xe)
+            foreach (var item in collections)
             {
                 // Each dropped collection is detached from its former parent, which is then
                 // resized, before it is pasted here.
@@ -1043,10 +1040,10 @@ namespace SYROBEX
             }
 
             // Drag & Dropの結果の数式を挿入する。
-            this.Paste(xe);
+            this.Paste(collections);
             // After the paste the dropped content becomes the selection.
             table.DisposeSelection();
-            foreach (var item in xe)
+            foreach (var item in collections)
             {
                 table.SelectShapes(item);
             }

@@ -408,8 +408,7 @@ namespace SYROBEX
 
                             // Every function collection becomes its own group, even if all of its
                             // functions are hidden and the group is empty.
-                            ToolStripM dgv = new ToolStripM(grp.ToArray(), MGroupStatus.CenterGroup, this);
-                            groups.Add(dgv);
+                            groups.Add(new ToolStripM(grp.ToArray(), MGroupStatus.CenterGroup, this));
                         }
                     }
                 }
@@ -427,10 +426,10 @@ namespace SYROBEX
                     group = new List<MItem>();
                     continue;
                 }
-                MItem its = new MItem();
-                its.Image = i.Image;
+                MItem userItem = new MItem();
+                userItem.Image = i.Image;
 
-                group.Add(its);
+                group.Add(userItem);
             }
 
             // Adds the last open group, which has no separator after it.
@@ -476,14 +475,14 @@ namespace SYROBEX
 
                             if (func.ShowInPalette)
                             {
-                                ToolStripButton btngr = new ToolStripButton(func.Name);
-                                btngr.Name = func.Name;
-                                btngr.DisplayStyle = ToolStripItemDisplayStyle.Image;
+                                ToolStripButton button = new ToolStripButton(func.Name);
+                                button.Name = func.Name;
+                                button.DisplayStyle = ToolStripItemDisplayStyle.Image;
                                 if (func.ImageIndex >= 0)
-                                    btngr.Image = Images.Images[func.ImageIndex];
-                                btngr.Click += bFunc_Click;
-                                btngr.Tag = func;
-                                groups.Add(btngr);
+                                    button.Image = Images.Images[func.ImageIndex];
+                                button.Click += bFunc_Click;
+                                button.Tag = func;
+                                groups.Add(button);
                             }
                         }
                         else if (fn is BaseFunctionCollection)
@@ -509,11 +508,11 @@ namespace SYROBEX
                             // button.
                             if (grp.Count > 0)
                             {
-                                ToolStripDropDownButton gr = new ToolStripDropDownButton(cs.Name);
+                                ToolStripDropDownButton dropDown = new ToolStripDropDownButton(cs.Name);
                                 if (cs.ImageIndex >= 0)
-                                    gr.Image = Images.Images[cs.ImageIndex];
-                                gr.DropDownItems.AddRange(grp.ToArray());
-                                groups.Add(gr);
+                                    dropDown.Image = Images.Images[cs.ImageIndex];
+                                dropDown.DropDownItems.AddRange(grp.ToArray());
+                                groups.Add(dropDown);
                             }
                         }
                     }
@@ -555,8 +554,8 @@ namespace SYROBEX
             if (sender == null) return;
 
             // attempting to get tag of sended sender 
-            ToolStripItem us = sender as ToolStripItem;
-            object item = us.Tag;
+            ToolStripItem button = sender as ToolStripItem;
+            object item = button.Tag;
             if (item == null) return;
 
             // determining of type of tag (is it BaseFunction?)
@@ -566,7 +565,7 @@ namespace SYROBEX
                 BaseFunction func = item as BaseFunction;
                 // No mouse arguments exist for a button click, so handlers and OnClick get null
                 // for e.
-                OnClickEvent(null, func, us.Name);
+                OnClickEvent(null, func, button.Name);
             }
            
         }

@@ -48,12 +48,12 @@ namespace SYROBEX
         {
             // New buttons get a placeholder image and are shown as image-only, so they are visible
             // on the bar.
-            ToolStripItem rv = (ToolStripItem)base.CreateInstance(itemType);
+            ToolStripItem item = (ToolStripItem)base.CreateInstance(itemType);
 
             if (itemType == typeof(ToolStripButton))
             {
-                rv.Image = Resources.empty;
-                rv.DisplayStyle = ToolStripItemDisplayStyle.Image;
+                item.Image = Resources.empty;
+                item.DisplayStyle = ToolStripItemDisplayStyle.Image;
             }
 
             Palette hostPalette = Context.Instance as Palette;
@@ -61,8 +61,8 @@ namespace SYROBEX
                 throw new Exception("Context (Palette) not find");
             // The item is added to the palette as soon as it is created, before the collection
             // dialog is confirmed.
-            hostPalette.Items.Add(rv);
-            return rv;
+            hostPalette.Items.Add(item);
+            return item;
         }
 
 
@@ -72,14 +72,14 @@ namespace SYROBEX
         {
             // The item is removed only if the palette still holds it. This lets an item that was
             // never added be destroyed without failing.
-            ToolStripItem tsi = instance as ToolStripItem;
+            ToolStripItem item = instance as ToolStripItem;
 
             // Remove the ToolStripItem from the Items collection
             Palette hostPalette = Context.Instance as Palette;
             if ( hostPalette == null)
                 throw new Exception("Context (Palette) not find");
-            if (hostPalette.Items.Contains(tsi))
-                hostPalette.Items.Remove(tsi);
+            if (hostPalette.Items.Contains(item))
+                hostPalette.Items.Remove(item);
             base.DestroyInstance(instance);
         }
 

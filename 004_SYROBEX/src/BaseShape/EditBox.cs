@@ -114,7 +114,7 @@ namespace SYROBEX.BaseShape
         /// Joins the children's parsing keys into one text, with the composite children parsed
         /// under their keys, and parses it. Content that does not parse gives null.
         /// </summary>
-        public override IExpression Parse(MathAttributeCollection attributeChache)
+        public override IExpression Parse(MathAttributeCollection attributeCache)
         {
             try
             {
@@ -125,9 +125,9 @@ namespace SYROBEX.BaseShape
                     Guid key;
                     text += child.GetParsingKey(out key);
                     if (key != Guid.Empty)
-                        lib.Add(key, child.Parse(attributeChache));
+                        lib.Add(key, child.Parse(attributeCache));
                 }
-                return BaseExpression.Parse(text, lib, Board.Metadata.FunctionDictionary, attributeChache);
+                return BaseExpression.Parse(text, lib, Board.Metadata.FunctionDictionary, attributeCache);
             }
             catch
             {

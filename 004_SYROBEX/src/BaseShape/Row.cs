@@ -124,7 +124,7 @@ namespace SYROBEX.BaseShape
             {
                 // Up or down moves to the neighbouring row's main shape with the cursor on its
                 // left, and falls back to in-row navigation at the first or last row.
-                SYROBEX.BaseShape.Row row = parentControl.Table.FindRowUp(this);
+                Row row = parentControl.Table.FindRowUp(this);
                 if (row != null)
                 {
                     cursorType = MathCursor.Cursors.Left;
@@ -138,7 +138,7 @@ namespace SYROBEX.BaseShape
         {
             if (parentControl != null)
             {
-                SYROBEX.BaseShape.Row row = parentControl.Table.FindRowDown(this);
+                Row row = parentControl.Table.FindRowDown(this);
                 if (row != null)
                 {
                     cursorType = MathCursor.Cursors.Left;
@@ -165,7 +165,7 @@ namespace SYROBEX.BaseShape
                     break;
                 case Keys.Down:
                     // parentControl is not checked in the Up and Down cases, unlike the others.
-                    SYROBEX.BaseShape.Row row = parentControl.Table.FindRowDown(this);
+                    Row row = parentControl.Table.FindRowDown(this);
                     if (row != null)
                     {
                         MathCursor.Cursor.FocusedShape = row.Main;

@@ -17,7 +17,7 @@ namespace SYROBEX.BaseShape
         /// </summary>
         public void Delete()
         {
-            System.Collections.Generic.List<ShapeBase> deletedShape = new System.Collections.Generic.List<ShapeBase>();
+            List<ShapeBase> deletedShape = new List<ShapeBase>();
 
             foreach (ShapeBase shape in collection)
             {

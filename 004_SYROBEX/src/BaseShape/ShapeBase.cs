@@ -326,13 +326,13 @@ namespace SYROBEX.BaseShape
             Size cSize = CalcChildSize();
 
             // проверяем не длинее ли ректа ктото
-            int nw = Math.Max(sSize.Width, cSize.Width);
+            int width = Math.Max(sSize.Width, cSize.Width);
             // The final size is the larger of the shape's own drawn size and its children's extent
             // in each direction. Own size 30×12 with children 40×10 gives 40×12.
-            int nh = Math.Max(sSize.Height, cSize.Height);
+            int height = Math.Max(sSize.Height, cSize.Height);
 
             // результат 
-            Size result = new Size(nw, nh);
+            Size result = new Size(width, height);
             // OnSizeChanged runs while the old size is still stored. The caller stores the new
             // size only after CalcSize returns.
             if (!result.Equals(Size))
@@ -503,8 +503,7 @@ namespace SYROBEX.BaseShape
             foreach (ShapeBase shape in Parent.Childs)
                 if (!Equals(shape))
                 {
-                    int vl = shape.VCentor;
-                    max = Math.Max(max, vl);
+                    max = Math.Max(max, shape.VCentor);
                 }
             return max;
         }
@@ -516,8 +515,7 @@ namespace SYROBEX.BaseShape
 
         protected Point CalcCentor()
         {
-            Size size = Size;
-            return new Point(size.Width / 2, Size.Height / 2);
+            return new Point(Size.Width / 2, Size.Height / 2);
         }
 
         public float CalcLenghtTop(Point globalPoint)
@@ -847,17 +845,17 @@ namespace SYROBEX.BaseShape
         {
             if (Parent == null)
                 return null;
-            bool flag = false;
+            bool found = false;
             // This scans the parent's list from the end and returns the element just before this
             // shape. It returns null when the shape is first in the list or not found there.
             // Equals is used for the match, so an override of Equals changes which sibling counts.
             for (int i = Parent.Childs.Count - 1; i >= 0; i--)
             {
                 ShapeBase child = Parent.Childs[i];
-                if (flag)
+                if (found)
                     return child;
                 if (Equals(child))
-                    flag = true;
+                    found = true;
             }
             return null;
         }
@@ -866,15 +864,15 @@ namespace SYROBEX.BaseShape
         {
             if (Parent == null)
                 return null;
-            bool flag = false;
+            bool found = false;
             // This is the mirror of GetLeftShape. It returns the element just after this shape, or
             // null when the shape is last.
             foreach (ShapeBase child in Parent.Childs)
             {
-                if (flag)
+                if (found)
                     return child;
                 if (Equals(child))
-                    flag = true;
+                    found = true;
             }
             return null;
         }
@@ -1004,7 +1002,6 @@ namespace SYROBEX.BaseShape
                 // travels up through the old parent. The parent link is cleared after that.
                 child.OnRemove();
                 child.Parent = null;
-                child = null;
             }
             return result;
         }
@@ -1039,10 +1036,10 @@ namespace SYROBEX.BaseShape
                 Parent.UpdateSize();
         }
 
-        public void Insert(ShapeCollection itemr, int index)
+        public void Insert(ShapeCollection items, int index)
         {
-            itemr.SetParent(this);
-            childs.InsertRange(index, itemr.GetList());
+            items.SetParent(this);
+            childs.InsertRange(index, items.GetList());
             OnValueChanged(this);
             if (Parent != null)
                 Parent.UpdateSize();
@@ -1056,7 +1053,7 @@ namespace SYROBEX.BaseShape
                 parent.Paste(shapes, selection, this);
         }
 
-        public void InsertBefore(ShapeCollection itemr, ShapeBase before)
+        public void InsertBefore(ShapeCollection items, ShapeBase before)
         {
             // When the anchor is not a child, the items are appended at the end.
             for (int i = 0; i < childs.Count; i++)
@@ -1064,16 +1061,16 @@ namespace SYROBEX.BaseShape
                 ShapeBase child = childs[i];
                 if (child.Equals(before))
                 {
-                    itemr.SetParent(this);
-                    childs.InsertRange(i, itemr.GetList());
+                    items.SetParent(this);
+                    childs.InsertRange(i, items.GetList());
                     OnValueChanged(this);
                     if (Parent != null)
                         Parent.UpdateSize();
                     return;
                 }
             }
-            itemr.SetParent(this);
-            childs.AddRange(itemr.GetList());
+            items.SetParent(this);
+            childs.AddRange(items.GetList());
             OnValueChanged(this);
             if (Parent != null)
                 Parent.UpdateSize();
@@ -1124,22 +1121,22 @@ namespace SYROBEX.BaseShape
                 Parent.UpdateSize();
         }
 
-        public void InsertAfter(ShapeCollection itemr, ShapeBase after)
+        public void InsertAfter(ShapeCollection items, ShapeBase after)
         {
             for (int i = 0; i < childs.Count; i++)
             {
                 ShapeBase child = childs[i];
                 if (child.Equals(after))
                 {
-                    itemr.SetParent(this);
-                    childs.InsertRange(i + 1, itemr.GetList());
+                    items.SetParent(this);
+                    childs.InsertRange(i + 1, items.GetList());
                     OnValueChanged(this);
                     UpdateSize();
                     return;
                 }
             }
-            itemr.SetParent(this);
-            childs.AddRange(itemr.GetList());
+            items.SetParent(this);
+            childs.AddRange(items.GetList());
             OnValueChanged(this);
             if (Parent != null)
                 Parent.UpdateSize();
@@ -1401,7 +1398,7 @@ namespace SYROBEX.BaseShape
             return "{" + key.ToString() + "}";
         }
 
-        public virtual IExpression Parse(MathAttributeCollection attributeChache)
+        public virtual IExpression Parse(MathAttributeCollection attributeCache)
         {
             return null;
         }
@@ -1414,23 +1411,23 @@ namespace SYROBEX.BaseShape
                 // neighbours still exist. It is, in order, the left side of the next shape after
                 // the selection, the right side of the shape before it, or the parent.
                 ShapeBase endshape = selection.GetEndShape();
-                ShapeBase f1 = endshape.Right;
-                Cursors c1 = Cursors.Left;
-                if (f1 == null)
+                ShapeBase target = endshape.Right;
+                Cursors targetType = Cursors.Left;
+                if (target == null)
                 {
                     ShapeBase startShape = selection.GetStartShape();
-                    f1 = startShape.Left;
-                    c1 = Cursors.Right;
+                    target = startShape.Left;
+                    targetType = Cursors.Right;
                 }
-                if (f1 == null)
+                if (target == null)
                     if (endshape.Parent != null)
                     {
-                        f1 = endshape.Parent;
-                        c1 = Cursors.Left;
+                        target = endshape.Parent;
+                        targetType = Cursors.Left;
                     }
 
-                Cursor.FocusedShape = f1;
-                Cursor.Type = c1;
+                Cursor.FocusedShape = target;
+                Cursor.Type = targetType;
                 // The selection's shapes are removed only after the cursor has been moved off
                 // them.
                 selection.Delete();
@@ -1471,25 +1468,25 @@ namespace SYROBEX.BaseShape
                             // With the cursor on the right side, Backspace removes the focused
                             // shape. The cursor goes to the next sibling's left side, else the
                             // previous sibling's right side, else this container.
-                            ShapeBase right1 = focused.Right;
-                            Cursors cr1 = Cursors.Left;
-                            if (right1 == null)
+                            ShapeBase target = focused.Right;
+                            Cursors targetType = Cursors.Left;
+                            if (target == null)
                             {
-                                right1 = focused.Left;
-                                cr1 = Cursors.Right;
+                                target = focused.Left;
+                                targetType = Cursors.Right;
                             }
 
-                            if (right1 == null)
+                            if (target == null)
                             {
-                                right1 = this;
-                                cr1 = Cursors.Left;
+                                target = this;
+                                targetType = Cursors.Left;
                             }
 
                             bool result = RemoveChild(focused);
                             if (result)
                             {
-                                Cursor.FocusedShape = right1;
-                                Cursor.Type = cr1;
+                                Cursor.FocusedShape = target;
+                                Cursor.Type = targetType;
                             }
                         }
                     break;
@@ -1503,23 +1500,23 @@ namespace SYROBEX.BaseShape
             if (selection != null)
             {
                 ShapeBase endshape = selection.GetEndShape();
-                ShapeBase f1 = endshape.Right;
-                Cursors c1 = Cursors.Left;
-                if (f1 == null)
+                ShapeBase target = endshape.Right;
+                Cursors targetType = Cursors.Left;
+                if (target == null)
                 {
                     ShapeBase startShape = selection.GetStartShape();
-                    f1 = startShape.Left;
-                    c1 = Cursors.Right;
+                    target = startShape.Left;
+                    targetType = Cursors.Right;
                 }
-                if (f1 == null)
+                if (target == null)
                     if (endshape.Parent != null)
                     {
-                        f1 = endshape.Parent;
-                        c1 = Cursors.Left;
+                        target = endshape.Parent;
+                        targetType = Cursors.Left;
                     }
 
-                Cursor.FocusedShape = f1;
-                Cursor.Type = c1;
+                Cursor.FocusedShape = target;
+                Cursor.Type = targetType;
                 selection.Delete();
 
                 child.UpdateSize();
@@ -1535,18 +1532,18 @@ namespace SYROBEX.BaseShape
                         // With the cursor on the left side, Delete removes the focused shape and
                         // moves the cursor as Backspace does. The target is chosen before the
                         // removal, while the neighbours are still linked.
-                        ShapeBase right = focused.Right;
-                        Cursors cr = Cursors.Left;
-                        if (right == null)
+                        ShapeBase target = focused.Right;
+                        Cursors targetType = Cursors.Left;
+                        if (target == null)
                         {
-                            right = focused.Left;
-                            cr = Cursors.Right;
+                            target = focused.Left;
+                            targetType = Cursors.Right;
                         }
 
-                        if (right == null)
+                        if (target == null)
                         {
-                            right = this;
-                            cr = Cursors.Left;
+                            target = this;
+                            targetType = Cursors.Left;
                         }
                         
 
@@ -1555,8 +1552,8 @@ namespace SYROBEX.BaseShape
                             bool result = RemoveChild(focused);
                             if (result)
                             {
-                                Cursor.FocusedShape = right;
-                                Cursor.Type = cr;
+                                Cursor.FocusedShape = target;
+                                Cursor.Type = targetType;
                             }
                         }
                         else
@@ -1574,13 +1571,13 @@ namespace SYROBEX.BaseShape
                         // With the cursor on the right side, Delete removes the next sibling and
                         // moves the cursor to the left side of the sibling after it. When there is
                         // none, the focus goes to this container and the cursor type is kept.
-                        ShapeBase f1 = focused.Right;
-                        if (f1 != null)
-                            if (f1.IsDeletable)
+                        ShapeBase next = focused.Right;
+                        if (next != null)
+                            if (next.IsDeletable)
                             {
                         
-                                ShapeBase right = f1.Right;
-                        bool result = RemoveChild(f1);
+                                ShapeBase right = next.Right;
+                        bool result = RemoveChild(next);
                         if (result)
                         {
                             if (right != null)
@@ -1606,26 +1603,26 @@ namespace SYROBEX.BaseShape
             switch (e.KeyData)
             {
                 case System.Windows.Forms.Keys.Left:
-                    Cursors curType = Cursor.Type;
+                    Cursors leftType = Cursor.Type;
                     // The left and right moves are asked of the child that got the key. Up and
                     // down are searched from this container, with the child as the starting point.
-                    Cursor.FocusedShape = child.FindNextShape_Left(out curType);
-                    Cursor.Type = curType;
+                    Cursor.FocusedShape = child.FindNextShape_Left(out leftType);
+                    Cursor.Type = leftType;
                     break;
                 case System.Windows.Forms.Keys.Right:
-                    Cursors curType1 = Cursor.Type;
-                    Cursor.FocusedShape = child.FindNextShape_Right(out curType1);
-                    Cursor.Type = curType1;
+                    Cursors rightType = Cursor.Type;
+                    Cursor.FocusedShape = child.FindNextShape_Right(out rightType);
+                    Cursor.Type = rightType;
                     break;
                 case System.Windows.Forms.Keys.Down:
-                    Cursors ccc = Cursor.Type;
-                    Cursor.FocusedShape = FindNextShape_Down(child, out ccc);
-                    Cursor.Type = ccc;
+                    Cursors downType = Cursor.Type;
+                    Cursor.FocusedShape = FindNextShape_Down(child, out downType);
+                    Cursor.Type = downType;
                     break;
                 case System.Windows.Forms.Keys.Up:
-                    Cursors ccc1 = Cursor.Type;
-                    Cursor.FocusedShape = FindNextShape_Up(child, out ccc1);
-                    Cursor.Type = ccc1;
+                    Cursors upType = Cursor.Type;
+                    Cursor.FocusedShape = FindNextShape_Up(child, out upType);
+                    Cursor.Type = upType;
                     break;
                 case Keys.Delete:
 

@@ -14,11 +14,11 @@ namespace SYROBEX.DevelopmentEditors
     /// </summary>
     public class FunctionPropertysWrapper : ICustomTypeDescriptor
     {
-        private SYROBEX.MathTree.MetaData.FunctionDictionary dictionary;
+        private FunctionDictionary dictionary;
         private MyTreeNode node;
         private Palette palette;
 
-        public FunctionPropertysWrapper(MyTreeNode myNode, SYROBEX.MathTree.MetaData.FunctionDictionary dic, Palette palette)
+        public FunctionPropertysWrapper(MyTreeNode myNode, FunctionDictionary dic, Palette palette)
         {
             dictionary = dic;
             node = myNode;
@@ -190,9 +190,8 @@ namespace SYROBEX.DevelopmentEditors
             // changing the class metadata.
             foreach (System.ComponentModel.PropertyDescriptor pd in pdc)
             {
-                // A property is listed only when isAdd ends false; names not in the switch keep
-                // true and are left out.
-                bool isAdd = true;
+                // Names not in the switch stay skipped and are left out.
+                bool isSkipped = true;
                 MyPropertyDescriptor newPD = new MyPropertyDescriptor(pd);
                 switch (pd.Name)
                 {
@@ -203,29 +202,29 @@ namespace SYROBEX.DevelopmentEditors
                         // is not a user function.
                         if (!IsUserFunction())
                             break;
-                        isAdd = false;
+                        isSkipped = false;
                         break;
                     case "Expression":
                         if (!IsUserFunction())
                             break;
-                        isAdd = false;
+                        isSkipped = false;
                         break;
                     case "Name":
                         // Name is always listed, and is read-only only when the node is not a user
                         // function.
-                        isAdd = false;
+                        isSkipped = false;
                         if (IsUserFunction())
                             break;
                         newPD.SetReadOnly(true);
                         break;
                     case "HotChar":
                         // HotChar is always listed and always read-only.
-                        isAdd = false;
+                        isSkipped = false;
                         newPD.SetReadOnly(true);
                         break;
                 }
 
-                if (!isAdd)
+                if (!isSkipped)
                     retPdc.Add(newPD);
             }
             return retPdc;

@@ -43,14 +43,14 @@ namespace SYROBEX.DevelopmentEditors
 
         public override DesignerActionItemCollection  GetSortedActionItems()
         {
-            DesignerActionItemCollection tmp = new DesignerActionItemCollection();
+            DesignerActionItemCollection items = new DesignerActionItemCollection();
 
             // The true flag also lists this item as a verb in the designer's context menu.
-            tmp.Add(new DesignerActionMethodItem(this,"RunMetaDataDesigner", "Edit Metadata..", true));
+            items.Add(new DesignerActionMethodItem(this,"RunMetaDataDesigner", "Edit Metadata..", true));
             // The first string must name the Multiline property exactly.
-            tmp.Add(new DesignerActionPropertyItem("Multiline","Multiline"));
+            items.Add(new DesignerActionPropertyItem("Multiline","Multiline"));
 
-            return tmp;
+            return items;
         }
       }
     }

@@ -7,7 +7,7 @@ namespace SYROBEX.DevelopmentEditors
 	/// </summary>
     public class MyPropertyDescriptor : PropertyDescriptor
     {
-        bool isReqdOnly;
+        bool isReadOnly;
         PropertyDescriptor objProp;
 
         public MyPropertyDescriptor(PropertyDescriptor prop)
@@ -29,14 +29,14 @@ namespace SYROBEX.DevelopmentEditors
         /// </summary>
         public void SetReadOnly(bool flag)
         {
-            isReqdOnly = flag;
+            isReadOnly = flag;
         }
 		/// <summary>
 		///  specifies whether the property is read-only or not
 		/// </summary>
         public override bool IsReadOnly
         {
-            get { return isReqdOnly; }
+            get { return isReadOnly; }
         }
 		/// <summary>
 		/// Indicates whether value of this property needs to be persisted.

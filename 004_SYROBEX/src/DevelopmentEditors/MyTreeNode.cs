@@ -140,8 +140,8 @@ namespace SYROBEX.DevelopmentEditors
 							// gives a null here and throws.
 							foreach(Object node in this.Parent.Nodes)
 							{
-								MyTreeNode node2 = node as MyTreeNode;
-								if(!node2.IsHide)
+								MyTreeNode sibling = node as MyTreeNode;
+								if(!sibling.IsHide)
 									isAllHide = false;
 							}
 						}

@@ -11,7 +11,7 @@ namespace SYROBEX.Drawing
         private Color color2 = Color.Empty;
         private Image image;
         private GradientMode gradientMode;
-        private Brush chacheBrush;
+        private Brush cachedBrush;
 
         public event PropertyChangedEventHandler ValueChanged;
 
@@ -42,8 +42,8 @@ namespace SYROBEX.Drawing
         /// </summary>
         private void OnPropertyChanged()
         {
-            if (chacheBrush != null) { chacheBrush.Dispose(); }
-            chacheBrush = null;
+            if (cachedBrush != null) { cachedBrush.Dispose(); }
+            cachedBrush = null;
             if (ValueChanged != null) { ValueChanged(); }
         }
 
@@ -114,12 +114,12 @@ namespace SYROBEX.Drawing
         /// </summary>
         public Brush GetBrush(System.Drawing.Size placeSize)
         {
-            if (chacheBrush != null) { return chacheBrush; }
+            if (cachedBrush != null) { return cachedBrush; }
             // Image wins over the colors; a gradient needs two different, non-empty colors,
             // otherwise color1 fills solid.
             if (image != null)
             {
-                chacheBrush = new TextureBrush(image);
+                cachedBrush = new TextureBrush(image);
             }
             else if (color1 != color2 && color1 != Color.Empty && color2 != Color.Empty)
             {
@@ -145,13 +145,13 @@ namespace SYROBEX.Drawing
                         p2 = new Point(0, placeSize.Height);
                         break;
                 }
-                chacheBrush = new LinearGradientBrush(p1, p2, color1, color2);
+                cachedBrush = new LinearGradientBrush(p1, p2, color1, color2);
             }
             else
             {
-                chacheBrush = new SolidBrush(color1);
+                cachedBrush = new SolidBrush(color1);
             }
-            return chacheBrush;
+            return cachedBrush;
         }
     }
 }

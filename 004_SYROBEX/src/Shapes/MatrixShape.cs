@@ -59,7 +59,7 @@ namespace SYROBEX.Shapes
             return valueSize;
         }
 
-        public override IExpression Parse(MathAttributeCollection attributeChache)
+        public override IExpression Parse(MathAttributeCollection attributeCache)
         {
             SYROBEX.MathTree.Types.Matrix expr = new SYROBEX.MathTree.Types.Matrix(matrixValue.GetLength(0), matrixValue.GetLength(1));
 
@@ -68,7 +68,7 @@ namespace SYROBEX.Shapes
                 for (int column = 0; column < expr.ColumnsCount; column++)
                 {
                     // Cells map one to one into the matrix expression by row and column.
-                    expr[row,column] = matrixValue[row, column].Parse(attributeChache);
+                    expr[row,column] = matrixValue[row, column].Parse(attributeCache);
                 }
             }
 

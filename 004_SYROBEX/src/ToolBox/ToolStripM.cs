@@ -95,7 +95,6 @@ namespace SYROBEX.ToolBox
             foreach (MItem i in items)
             {
                 Rectangle itmrect = new Rectangle(i.Location, i.Size);
-                Pen p = new Pen(Color.FromArgb(25, Color.LightGray), 1F);
                 if (i.Image != null)
                 {
                     GraphicsUnit units = GraphicsUnit.Pixel;
@@ -123,16 +122,16 @@ namespace SYROBEX.ToolBox
 
             // Two items per column: for example 5 items give 3 columns, and with 20 pixel cells a
             // top dock size of 5 + 25*3 = 80 by 5 + 25*2 + 2 = 57.
-            int val = Convert.ToInt32(Math.Ceiling(items.Length / 2F));
+            int columns = Convert.ToInt32(Math.Ceiling(items.Length / 2F));
 
             DockStyle dock = DockStyle.Top;
             if (this.Owner != null)
                 dock = this.Owner.Dock;
 
             if (dock == DockStyle.Right || dock == DockStyle.Left)
-                return new Size(5 + width * Math.Min(2, items.Length) + 8, 5 + width * val);
+                return new Size(5 + width * Math.Min(2, items.Length) + 8, 5 + width * columns);
 
-            return new Size(5 + width * val, 5 + width * Math.Min(2, items.Length) + 2);
+            return new Size(5 + width * columns, 5 + width * Math.Min(2, items.Length) + 2);
         }
 
         protected override void OnMouseMove(MouseEventArgs mea)
@@ -190,25 +189,25 @@ namespace SYROBEX.ToolBox
             if (this.Owner != null)
                 dock = this.Owner.Dock;
 
-            int pr_x = 0;
+            int column = 0;
             for (int i = 0; i < items.Length; i++)
             {
                 MItem itm = items[i];
                 // Items go to alternate slots: even indexes take the first slot and odd the
                 // second, and the column moves on after every odd index.
-                int yr = (i % 2);
+                int slot = (i % 2);
 
-                int x = 5 + pr_x * (itm.Size.Width + 5);
-                int y = 5 + yr * (itm.Size.Height + 5);
+                int x = 5 + column * (itm.Size.Width + 5);
+                int y = 5 + slot * (itm.Size.Height + 5);
                 if (dock == DockStyle.Left || dock == DockStyle.Right)
                 {
-                    x = 5 + yr * (itm.Size.Width + 5);
-                    y = 5 + pr_x * (itm.Size.Height + 5);
+                    x = 5 + slot * (itm.Size.Width + 5);
+                    y = 5 + column * (itm.Size.Height + 5);
                 }
 
                 itm.Location = new Point(x, y);
-                if (yr + 1 == 2)
-                    pr_x++;
+                if (slot + 1 == 2)
+                    column++;
             }
         }
     }

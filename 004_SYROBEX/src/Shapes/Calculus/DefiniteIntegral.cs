@@ -105,15 +105,15 @@ namespace SYROBEX.Shapes.Calculus
 
         #region Overrides
 
-        public override MathTree.IExpression Parse(MathTree.MathAttributeCollection attributeChache)
+        public override MathTree.IExpression Parse(MathTree.MathAttributeCollection attributeCache)
         {
             // The expression tree takes the upper limit before the lower limit. This order must
             // match the constructor of the math-tree DefiniteIntegral.
             return new SYROBEX.MathTree.Functions.DefiniteIntegral(
-                this.mainValue.Parse(attributeChache),
-                this.varIntegral.Parse(attributeChache) as BaseAttribute,
-                this.upperLimit.Parse(attributeChache),
-                this.lowerLimit.Parse(attributeChache));
+                this.mainValue.Parse(attributeCache),
+                this.varIntegral.Parse(attributeCache) as BaseAttribute,
+                this.upperLimit.Parse(attributeCache),
+                this.lowerLimit.Parse(attributeCache));
         }
         #endregion
 	}

@@ -54,13 +54,13 @@ namespace SYROBEX.Shapes.Calculus
 
         }
 
-        public override IExpression Parse(MathAttributeCollection attributeChache)
+        public override IExpression Parse(MathAttributeCollection attributeCache)
         {
-            IExpression main = mainValue.Parse(attributeChache);
+            IExpression main = mainValue.Parse(attributeCache);
             // The variable box must parse to a BaseAttribute, otherwise null is passed on.
-            BaseAttribute var = varIntegral.Parse(attributeChache) as BaseAttribute;
+            BaseAttribute variable = varIntegral.Parse(attributeCache) as BaseAttribute;
 
-            return new SYROBEX.MathTree.Functions.IndefiniteIntegral(main, var);
+            return new SYROBEX.MathTree.Functions.IndefiniteIntegral(main, variable);
         }
 
         protected override ShapeBase GetMainShape()

@@ -47,10 +47,10 @@ namespace SYROBEX.Shapes.Operators
                 return base.GetPen(toImg);
             }
         }
-        public override IExpression Parse(MathAttributeCollection attributeChache)
+        public override IExpression Parse(MathAttributeCollection attributeCache)
         {
-            IExpression lValue = this.mainValue.Parse(attributeChache);
-            IExpression rValue = this.denominatorValue.Parse(attributeChache);
+            IExpression lValue = this.mainValue.Parse(attributeCache);
+            IExpression rValue = this.denominatorValue.Parse(attributeCache);
             return new SYROBEX.MathTree.Operations.Div(lValue, rValue);
         }
 

@@ -46,23 +46,23 @@ namespace SYROBEX.Shapes.functions
 
         protected override Size  CalcItSize()
         {
-            BaseShape.ShapeBase l = Left;
+            ShapeBase left = Left;
             // Without a left neighbour the element falls back to the base size.
-            if (  l != null)
+            if (  left != null)
             {
                 // Each box overlaps the neighbour by 40% of its height. Example: neighbour 20,
                 // boxes 10 each: offset 8, height 10+10+20-16 = 24, lower box at y = 14.
-                int halfoffset = Convert.ToInt32( 0.4*l.Size.Height);
+                int halfoffset = Convert.ToInt32( 0.4*left.Size.Height);
 
                 int width = extendValue.Size.Width;
-                int height = extendValue.Size.Height+indexValue.Size.Height+l.Size.Height-halfoffset*2;
+                int height = extendValue.Size.Height+indexValue.Size.Height+left.Size.Height-halfoffset*2;
 
-                VertLayout = l.VertLayout;
+                VertLayout = left.VertLayout;
                 VCentor = height/2;
 
                 extendValue.Location = new Point(0,0);
 
-                indexValue.Location = new Point(0, extendValue.Size.Height+l.Size.Height-halfoffset*2);
+                indexValue.Location = new Point(0, extendValue.Size.Height+left.Size.Height-halfoffset*2);
 
                 return new Size(width, height);
             }

@@ -63,9 +63,9 @@ namespace SYROBEX.Shapes.functions
             return "^{" + key.ToString() + "}";
         }
 
-        public override IExpression Parse(MathAttributeCollection attributeChache)
+        public override IExpression Parse(MathAttributeCollection attributeCache)
         {
-            IExpression extendExp = extendValue.Parse(attributeChache);
+            IExpression extendExp = extendValue.Parse(attributeCache);
             return extendExp;
         }
 

@@ -33,9 +33,9 @@ namespace SYROBEX.Shapes.functions
             this.Add(mainValue);
         }
 
-        public override IExpression Parse(MathAttributeCollection attributeChache)
+        public override IExpression Parse(MathAttributeCollection attributeCache)
         {
-            return new Sqrt(mainValue.Parse(attributeChache));
+            return new Sqrt(mainValue.Parse(attributeCache));
         }
         protected override ShapeBase GetMainShape()
         {
