@@ -15,7 +15,7 @@ namespace SYROBEX.Drawing
 
         private Color color = Color.Empty;
         private System.Drawing.Drawing2D.DashStyle dashStyle;
-        private Pen chachePen = null;
+        private Pen cachedPen = null;
 
         public OCPen()
         {
@@ -62,7 +62,7 @@ namespace SYROBEX.Drawing
         {
             // Dropping the cached pen here makes the next GetPen build one with the new color or
             // dash style.
-            chachePen = null;
+            cachedPen = null;
             if (ValueChanged != null)
                 ValueChanged();
         }
@@ -81,15 +81,15 @@ namespace SYROBEX.Drawing
         {
             // Only width is compared because color and style changes already cleared the cache;
             // alternating widths, e.g. 1 then 2, builds a new pen each call.
-            if (chachePen != null && chachePen.Width == width)
-                return chachePen;
+            if (cachedPen != null && cachedPen.Width == width)
+                return cachedPen;
 
             // The replaced pen is not disposed here, and callers share the returned instance, so
             // they must not dispose or modify it.
-            chachePen = new Pen(color);
-            chachePen.Width = width;
-            chachePen.DashStyle = dashStyle;
-            return chachePen;
+            cachedPen = new Pen(color);
+            cachedPen.Width = width;
+            cachedPen.DashStyle = dashStyle;
+            return cachedPen;
         }
 
         #endregion

@@ -188,7 +188,7 @@ namespace SYROBEX.Shapes
             // cramped to read.
             if (this.Size.Height < this.Font.Height + 10)
             {
-                Font font = new Font(SystemFonts.DefaultFont.FontFamily, this.Font.Size); ;
+                Font font = new Font(SystemFonts.DefaultFont.FontFamily, this.Font.Size);
                 DrawingHelper.DrawChar(g, font, p, '(', GetBrush(toImg));
                 font.Dispose();
             }

@@ -37,12 +37,12 @@ namespace SYROBEX.Shapes
 
             for (int i = 0; i < x; i++)
             {
-                for (int g = 0; g < y; g++)
+                for (int j = 0; j < y; j++)
                 {
-                    matrixValue[i, g] = new EditBox();
-                    matrixValue[i, g].VertLayout = VerticalLayout.None;
-                    matrixValue[i, g].IsDeletable = false;
-                    childs.Add(matrixValue[i, g]);
+                    matrixValue[i, j] = new EditBox();
+                    matrixValue[i, j].VertLayout = VerticalLayout.None;
+                    matrixValue[i, j].IsDeletable = false;
+                    childs.Add(matrixValue[i, j]);
                 }
             }
            
@@ -54,9 +54,7 @@ namespace SYROBEX.Shapes
         #region
         protected override Size CalcItSize()
         {
-            Size valueSize = LayoutEditBoxs();
-
-            return valueSize;
+            return LayoutEditBoxs();
         }
 
         public override IExpression Parse(MathAttributeCollection attributeCache)

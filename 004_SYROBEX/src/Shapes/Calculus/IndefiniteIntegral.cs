@@ -119,7 +119,7 @@ namespace SYROBEX.Shapes.Calculus
         {
             Brush brush = GetBrush(toImg);
 
-            int line = Convert.ToInt32(Font.Height / 4);
+            int line = Font.Height / 4;
 
             // Recalculates the layout while drawing, so child locations are refreshed before
             // base.DrawIt paints them.

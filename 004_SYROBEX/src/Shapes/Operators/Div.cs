@@ -98,16 +98,16 @@ namespace SYROBEX.Shapes.Operators
                 this.denominatorValue.Location = new Point(this.denominatorValue.Location.X, this.mainValue.Size.Height);
             }
 
-          int lNewWidth = Math.Max(this.mainValue.Size.Width, this.denominatorValue.Size.Width) + this.Font.Height / 4;
+          int newWidth = Math.Max(this.mainValue.Size.Width, this.denominatorValue.Size.Width) + this.Font.Height / 4;
 
-            if (this.mainValue.Size.Width < lNewWidth)
+            if (this.mainValue.Size.Width < newWidth)
             {
-                this.mainValue.Location = new Point((lNewWidth - this.mainValue.Size.Width) / 2, this.mainValue.Location.Y);
+                this.mainValue.Location = new Point((newWidth - this.mainValue.Size.Width) / 2, this.mainValue.Location.Y);
             }
 
-            if (this.denominatorValue.Size.Width < lNewWidth)
+            if (this.denominatorValue.Size.Width < newWidth)
             {
-                this.denominatorValue.Location = new Point((lNewWidth - this.denominatorValue.Size.Width) / 2, this.denominatorValue.Location.Y);
+                this.denominatorValue.Location = new Point((newWidth - this.denominatorValue.Size.Width) / 2, this.denominatorValue.Location.Y);
             }
 
             this.VCentor = this.mainValue.Size.Height;
